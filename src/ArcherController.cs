@@ -1,0 +1,34 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ArcherController : RangeController
+{
+    protected override void Init()
+    {
+        if (entity == null)
+        {
+            entity = new Archer();
+        }
+    }
+
+    /// <summary>
+    /// Checks only animator layer 0 for a state named "attack".
+    /// </summary>
+    protected override bool IsAttackAnimation()
+    {
+        return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
+    }
+
+    public override void Idle()
+    {
+        // move is always 0 here, so idling always sets Speed to zero.
+        int move = 0;
+        GetComponent<Animator>().SetFloat("Speed", Mathf.Abs(move));
+    }
+
+    public override IEnumerator Skill()
+    {
+        yield return null;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no prefabs.
+/// </summary>
+public class Bosses {
+
+}
