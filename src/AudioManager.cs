@@ -195,14 +195,13 @@ public class AudioManager : MonoBehaviour
         var aSource = obj.GetComponent<AudioSource>();
         if (aSource == null)
         {
-            obj.AddComponent<AudioSource>();
+            audios.Add(obj.AddComponent<AudioSource>());
             AudioClip sound = Resources.Load<AudioClip>("Audio/UI/button1");
             obj.GetComponent<AudioSource>().clip = sound;
             obj.GetComponent<AudioSource>().volume = Game.game.soundValue;
 
         }
         obj.GetComponent<AudioSource>().Play();
-        audios.Add(aSource);
     }
 
     public void PlayGoldSound(GameObject obj)

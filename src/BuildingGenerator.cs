@@ -85,10 +85,10 @@ public class BuildingGenerator : MonoBehaviour {
 
     public void GenerateBuilding(BuildingMatrixBinary mat)
     {
-        this.bMat = mat;
+        // A copy is kept: the build below clears mat.mat in place.
+        this.bMat = new BuildingMatrixBinary(mat.GetVector(), 10, 6);
         // Row i is merged first, then columns starting at row i. Merged cells are cleared, so
-        // later passes and GenerateSingleSpots skip them. This clears mat.mat in place, so the
-        // stored grid is empty afterwards.
+        // later passes and GenerateSingleSpots skip them.
         for (int i = 0; i < 10; i++)
         {
             GenerateRows(mat.mat, i);

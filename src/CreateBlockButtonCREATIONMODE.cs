@@ -10,7 +10,7 @@ public class CreateBlockButtonCREATIONMODE : MonoBehaviour
     public Block.Type type;
     public Trap.TrapType trapType;
     private GameObject block;
-    public ControllerCREATIONMODE buildController;
+    public BuildController buildController;
     public Entity.Type typeEntity = Entity.Type.BUILDING;
     private int n = 0;
     // Start is called before the first frame update

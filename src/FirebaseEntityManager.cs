@@ -58,7 +58,9 @@ public class FirebaseEntityManager
             {
                 DataSnapshot snapshot = task.Result;
 
-                List<Entity> listMinions = new List<Entity>();
+                // LoadManager's shared catalogue: what is read here replaces its contents.
+                List<Entity> listMinions = LoadManager.GetInstance().LoadMinions();
+                listMinions.Clear();
 
                 foreach (var minion in snapshot.Children)
                 {

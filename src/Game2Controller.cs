@@ -22,7 +22,7 @@ public class Game2Controller : MonoBehaviour {
 
 	private Vector3 playerSpawnPoint;
 	private float spawnTime = 0f;
-	private EntityGenerator generator;
+	private MenuEntityGeneratorController generator;
 
 	public UIProgressBar playerHealthBar;
 	public UIProgressBar manaBar;
@@ -151,9 +151,8 @@ public class Game2Controller : MonoBehaviour {
 						player2.UseSpell (spell);
 						player2.mana -= s.mana;
 					} else {
-						// getInt is called with Count - 1 as its upper value, and an empty minions
-						// list has no valid index here.
-						InstantiateEnemy (Game.game.skirmish.player2.minions [Rand.GetInstance().getInt (0, Game.game.skirmish.player2.minions.Count - 1)]);
+						// An empty minions list has no valid index here.
+						InstantiateEnemy (Game.game.skirmish.player2.minions [Rand.GetInstance().getInt (0, Game.game.skirmish.player2.minions.Count)]);
 					}
 				} else if (spell == Spell.TypeSpell.FIREBALL) {
 					GameObject minion = GetRandomPlayerMinion ();
@@ -162,12 +161,12 @@ public class Game2Controller : MonoBehaviour {
 						player2.UseSpell (spell);
 						player2.mana -= s.mana;
 					} else {
-						InstantiateEnemy (Game.game.skirmish.player2.minions [Rand.GetInstance().getInt (0, Game.game.skirmish.player2.minions.Count - 1)]);
+						InstantiateEnemy (Game.game.skirmish.player2.minions [Rand.GetInstance().getInt (0, Game.game.skirmish.player2.minions.Count)]);
 					}
 				}
 			}
 		} else {
-			InstantiateEnemy (Game.game.skirmish.player2.minions[Rand.GetInstance().getInt(0, Game.game.skirmish.player2.minions.Count - 1)]);
+			InstantiateEnemy (Game.game.skirmish.player2.minions[Rand.GetInstance().getInt(0, Game.game.skirmish.player2.minions.Count)]);
 		}
 
 	}
@@ -177,7 +176,7 @@ public class Game2Controller : MonoBehaviour {
 		// even when a player minion exists.
 		EntityController[] minions = (EntityController[])GameObject.FindObjectsOfType (typeof(EntityController));
 		for (int i = 0; i < minions.Length; i++) {
-			EntityController minion = minions [Rand.GetInstance().getInt (0, minions.Length - 1)];
+			EntityController minion = minions [Rand.GetInstance().getInt (0, minions.Length)];
 			// The player's units carry isEnemy == playerOnRight, matching the flag
 			// InstantiatePlayer passes.
 			if (Game.game.skirmish.playerOnRight && minion.isEnemy || !Game.game.skirmish.playerOnRight && !minion.isEnemy) {
@@ -193,7 +192,7 @@ public class Game2Controller : MonoBehaviour {
 		BuildingController[] buildings = (BuildingController[])GameObject.FindObjectsOfType (typeof(BuildingController));
 		if (buildings != null) {
 			for (int i = 0; i < buildings.Length; i++) {
-				BuildingController building = buildings [Rand.GetInstance().getInt (0, buildings.Length - 1)];
+				BuildingController building = buildings [Rand.GetInstance().getInt (0, buildings.Length)];
 				if (Game.game.skirmish.playerOnRight && building.isEnemy || !Game.game.skirmish.playerOnRight && !building.isEnemy) {
 					return building.gameObject;
 				}
@@ -226,9 +225,9 @@ public class Game2Controller : MonoBehaviour {
 
 	void FinishGame(bool win) {
 		buttons.SetActive (false);
-		// Passes the time left (TIME - time), which GameOver2Controller uses for the stars and the
-		// shown time.
-		gameOver.GetComponent<GameOver2Controller> ().SetResult (win, TIME - time, 0);
+		// Passes the time left (TIME - time, at least 0), which GameOver2Controller uses for the
+		// stars and the shown time.
+		gameOver.GetComponent<GameOver2Controller> ().SetResult (win, Mathf.Max (TIME - time, 0), 0);
 		if (win) {
 			// The gold reward is added to the skirmish total, and GameOver2Controller later pays
 			// the whole total to the player.
@@ -237,9 +236,6 @@ public class Game2Controller : MonoBehaviour {
 			gameOver.SetActive (true);
 		} else {
 			isFinish = true;
-		}
-		if (time < 0) {
-			time = 0;
 		}
 	}
 

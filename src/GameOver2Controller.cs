@@ -71,9 +71,8 @@ public class GameOver2Controller : MonoBehaviour {
 
 
 	void SetTime(float time) {
-		// Example: 125.7 s gives 2 minutes and RoundToInt(5.7) = 6, shown as "2:06". 59.6 s rounds
-		// to 60 seconds and is shown as "0:60".
-		int seconds = Mathf.RoundToInt(time % 60);
+		// Example: 125.7 s gives 2 minutes and FloorToInt(5.7) = 5, shown as "2:05".
+		int seconds = Mathf.FloorToInt(time % 60);
 		int minutes = Mathf.FloorToInt (time / 60);
 		if (seconds >= 10) {
 			time_text.text = minutes.ToString () + ":" + seconds.ToString ();

@@ -351,8 +351,9 @@ public class ScenarioMenuController : MonoBehaviour
 
 
 
-                // The unit and spell lists built above are not passed anywhere before the scene
-                // changes.
+                // The chosen units and spells become the local side's in the pending skirmish.
+                Game.game.skirmish.player1.minions = minionsSelected;
+                Game.game.skirmish.player1.spells = spellsSelected;
                 StartCoroutine(StartLoading());
 
             }

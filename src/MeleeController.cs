@@ -1,0 +1,55 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Fights at close range: stops at the closest enemy or enemy block and swings the child weapon,
+/// whose trigger then damages the target through its EntityController.
+/// </summary>
+public abstract class MeleeController : EntityController
+{
+    protected Animator animator;
+    private WeaponController weapon;
+
+    protected override void Init()
+    {
+        weapon = GetComponentInChildren<WeaponController>();
+    }
+
+    protected override void AI()
+    {
+        ListMinionsFound.Telemetry t = GetCloserMinionBlock();
+        if (IsEnemyClose() || (t != null && t.distanceX < 1))
+            Attack();
+    }
+
+    public override void Attack()
+    {
+        if (!isAttacking && !stop_attacking && weapon != null)
+            StartCoroutine(UseWeapon());
+    }
+
+    private IEnumerator UseWeapon()
+    {
+        // The weapon is put away and drawn again, so its trigger touches the target anew with hit
+        // cleared: one hit per swing, one swing a second.
+        isAttacking = true;
+        weapon.gameObject.SetActive(false);
+        yield return new WaitForSeconds(0.5f);
+        weapon.hit = false;
+        weapon.gameObject.SetActive(true);
+        AudioManager.Instance.PlayMeeleSound(gameObject);
+        yield return new WaitForSeconds(0.5f);
+        isAttacking = false;
+    }
+
+    public override Vector2 Move()
+    {
+        // The unit stands while it swings.
+        return isAttacking ? Vector2.zero : base.Move();
+    }
+
+    public override IEnumerator Defend()
+    {
+        return IncreaseArmor(2);
+    }
+}
