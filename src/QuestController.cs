@@ -133,6 +133,7 @@ public class QuestController : MonoBehaviour
         skirmish.player2.minions = scenario.enemies;
 
         Game.game.skirmish = skirmish;
+        Game.game.currentScenario = scenario;
         ScenesManager.GoToGame2();
         
         

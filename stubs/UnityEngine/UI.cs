@@ -45,8 +45,11 @@ namespace UnityEngine.UI
 
     public class Toggle : Behaviour
     {
-        public bool isOn { get; set; }
+        bool on;
+        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(); } }
         public bool interactable { get; set; } = true;
+        // The scene's persistent calls, wired by the host; they run on every change of isOn.
+        public UnityEvent onValueChanged { get; set; } = new UnityEvent();
     }
 
     public class ScrollRect : Behaviour
