@@ -12,7 +12,7 @@ namespace Host {
 	/// written while it ran.
 	/// </summary>
 	public static class Commands {
-		const string Usage = "commands: scene NAME | click NAME [N] | press X Y | move X Y | release | key NAME | wait SECONDS | show | quit";
+		const string Usage = "commands: scene NAME | click NAME [N] | press X Y | move X Y | release | key NAME | wheel Y | wait SECONDS | show | quit";
 		static bool registered;
 
 		/// <summary>
@@ -84,6 +84,10 @@ namespace Host {
 					break;
 				case "key" when w.Length == 2 && Enum.TryParse(w[1], true, out key):
 					Engine.Key(key);
+					Engine.Frame();
+					break;
+				case "wheel" when w.Length == 2 && Number(w[1], out y):
+					Engine.Scroll(y);
 					Engine.Frame();
 					break;
 				case "wait" when w.Length == 2 && Number(w[1], out x):

@@ -206,9 +206,10 @@ namespace UnityEngine
             var joint = rb.GetComponent<TargetJoint2D>();
             if (joint != null && joint.enabled)
             {
+                // The joint pulls the body onto its target within the step; the pull is its velocity.
+                if (Time.deltaTime > 0) rb.velocity = (joint.target - (Vector2)t.position) / Time.deltaTime;
                 rb.impact = rb.velocity;
                 t.position = new Vector3(joint.target.x, joint.target.y, t.position.z);
-                rb.velocity = Vector2.zero;
             }
             else
             {

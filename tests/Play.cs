@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Firebase.Database;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game keep static state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game as the player does: through the host's scenes and typed commands, on a database
+/// file that the test sets up.
+/// </summary>
+static class Play {
+	const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+
+	public static string File { get; private set; }
+
+	/// <summary>
+	/// A new machine: its own database file (holding `database`, a JSON tree, if given), the user
+	/// signed in, the game's statics cleared, the engine emptied.
+	/// </summary>
+	public static void Fresh(string database = null, string user = "player-1") {
+		File = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".json");
+		if (database != null) {
+			System.IO.File.WriteAllText(File, database);
+		}
+		Environment.SetEnvironmentVariable("GAME_DATABASE_FILE", File);
+		Environment.SetEnvironmentVariable("GAME_USER_ID", user);
+		FirebaseDatabase.Reset();
+		typeof(FirebaseUsersManager).GetField("_instance", Static).SetValue(null, null);
+		((List<Entity>)typeof(LoadManager).GetField("entity", Static).GetValue(null)).Clear();
+		typeof(QuestController).GetField("scenarioLoaded", Static).SetValue(null, null);
+		Game.game = null;
+		Commands.Boot();
+	}
+
+	/// <summary>Starts the game (Splash) on a fresh machine and lets it reach the hub.</summary>
+	public static void Start(string database = null, string user = "player-1") {
+		Fresh(database, user);
+		Restart();
+	}
+
+	/// <summary>Starts the program again on the same machine and database file.</summary>
+	public static void Restart() {
+		FirebaseDatabase.Reset();
+		typeof(FirebaseUsersManager).GetField("_instance", Static).SetValue(null, null);
+		Game.game = null;
+		Commands.Boot();
+		Engine.LoadScene("Splash");
+		Engine.Run(1);
+		Assert.Equal("KingdomBuild", Engine.ActiveScene);
+	}
+
+	/// <summary>Runs typed commands; returns what they printed.</summary>
+	public static string Do(params string[] lines) {
+		return string.Join("\n", lines.Select(Commands.Run));
+	}
+
+	/// <summary>The screen line of an object, e.g. Screen("Gold") gives "Gold: 500".</summary>
+	public static string Screen(string name) {
+		return Commands.Run("show").Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "));
+	}
+
+	public static string Saved() {
+		return System.IO.File.ReadAllText(File);
+	}
+}

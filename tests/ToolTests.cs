@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using RenviLia.Json;
+using UnityEngine;
+using Xunit;
+
+public class ToolTests {
+	static BuildingGenerator Generator() {
+		return GameObject.Find("BuildingGenerator").GetComponent<BuildingGenerator>();
+	}
+
+	[Fact]
+	public void GeneratorBuildsTenBySixLayoutAndIsReadyAfterFiveSeconds() {
+		Play.Fresh();
+		Play.Do("scene BuildingGenerator", "click Generate");
+		BuildingGenerator generator = Generator();
+		float cells = generator.transform.Cast<Transform>().Select(t => t.GetComponent<BoxCollider2D>().size).Sum(s => s.x * s.y);
+		Assert.InRange(cells, 36, 39);
+		Play.Do("wait 4.8");
+		Assert.False(generator.IsReady());
+		Play.Do("wait 0.4");
+		Assert.True(generator.IsReady());
+	}
+
+	[Fact]
+	public void GeneratorScoresTheBuiltBinaryLayoutNotTheEmptiedMatrix() {
+		Play.Fresh();
+		Play.Do("scene BuildingGenerator");
+		BuildingGenerator generator = Generator();
+		// Rows 1-9 full, row 0 empty: the blocks fall one row, and one line is sparse.
+		bool[] layout = Enumerable.Range(0, 60).Select(i => i >= 6).ToArray();
+		// No input builds from a BuildingMatrixBinary, and GetResult is shown nowhere.
+		Engine.Invoke(() => generator.GenerateBuilding(new BuildingMatrixBinary(layout, 10, 6)));
+		Play.Do("wait 5.2");
+		float motion = (float)typeof(BuildingGenerator).GetField("result", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+		float score = 0;
+		Engine.Invoke(() => score = generator.GetResult());
+		Assert.True(motion > 0);
+		Assert.Equal(motion * 2, score);
+	}
+
+	[Fact]
+	public void TextsComeFromTheSystemLanguageAndGuiButtonsSwitchIt() {
+		Play.Start();
+		Play.Do("click OpenRightBar", "click Minions", "click Archer");
+		Assert.Equal("MinionName: Archer", Play.Screen("MinionName"));
+		Play.Do("scene GUITest");
+		Assert.Equal("label: Hola", Play.Screen("label"));
+		Play.Do("press 56 680", "wait 0.02");
+		Assert.Equal("label: Hello", Play.Screen("label"));
+		Play.Do("press 56 536", "wait 0.02");
+		Assert.Equal("label: Bonjour", Play.Screen("label"));
+		Play.Do("press 56 608", "wait 0.02");
+		Assert.Equal("label: Hola", Play.Screen("label"));
+	}
+
+	[Fact]
+	public void AudioKeepsOneMusicSourceAndEffectsFollowTheSoundSetting() {
+		Play.Start();
+		AudioSource music = AudioManager.Instance.source;
+		Assert.Equal("Main", music.clip.name);
+		GameObject button = GameObject.Find("Build");
+		// No input plays the button sound or changes the setting.
+		Engine.Invoke(() => {
+			AudioManager.Instance.PlayButtonSound(button);
+			Game.game.soundValue = 0.5f;
+		});
+		Play.Do("wait 0.1");
+		Assert.Equal(0.5f, button.GetComponent<AudioSource>().volume);
+		Assert.Equal(0.5f, music.volume);
+		Engine.Invoke(() => AudioManager.Instance.FadeSound());
+		Play.Do("wait 1.5");
+		Assert.InRange(music.volume, 0.2f, 0.3f);
+		Play.Do("scene Levels", "wait 2");
+		Assert.Equal(0, music.volume, 2);
+		Engine.Invoke(() => AudioManager.Instance.World1Scene());
+		Play.Do("wait 0.1");
+		Assert.Equal("Game", music.clip.name);
+		Assert.Equal(0.5f, music.volume);
+		Engine.Invoke(() => AudioManager.Instance.GameOverScene());
+		Assert.Equal("Gameover", music.clip.name);
+		Assert.Single(Engine.SceneObjects, g => g.GetComponent<AudioManager>() != null);
+	}
+
+	[Fact]
+	public void DictionaryConverterWritesKeyValuePairsAndReadsThemBack() {
+		DictionaryConverter converter = new DictionaryConverter();
+		string json = JsonConvert.SerializeObject(new Dictionary<int, string> { { 1, "a" }, { 2, "b" } }, converter);
+		Assert.Equal("[{\"Key\":1,\"Value\":\"a\"},{\"Key\":2,\"Value\":\"b\"}]", json);
+		Dictionary<int, string> read = JsonConvert.DeserializeObject<Dictionary<int, string>>("[{\"Key\":1,\"Value\":\"a\"},{\"Key\":1,\"Value\":\"c\"}]", converter);
+		Assert.Equal(new Dictionary<int, string> { { 1, "a" } }, read);
+		Assert.Null(JsonConvert.DeserializeObject<Dictionary<int, string>>("null", converter));
+	}
+
+	[Fact]
+	public void ColorConverterWritesRawChannelsAndReadsByDefault() {
+		ColorConverter converter = new ColorConverter();
+		string json = JsonConvert.SerializeObject(new Color(2, 0.5f, 0, 1), converter);
+		Assert.Equal("{\"r\":2.0,\"g\":0.5,\"b\":0.0,\"a\":1.0}", json);
+		Assert.Equal(new Color(2, 0.5f, 0, 1), JsonConvert.DeserializeObject<Color>(json, converter));
+	}
+
+	[Fact]
+	public void BoundsConverterWritesCenterAndExtentsAndReadsByDefault() {
+		Bounds bounds = new Bounds(new Vector3(1, 2, 3), new Vector3(4, 6, 8));
+		string json = JsonConvert.SerializeObject(bounds, new BoundsConverter());
+		Assert.Equal("{\"center\":{\"x\":1.0,\"y\":2.0,\"z\":3.0},\"extents\":{\"x\":2.0,\"y\":3.0,\"z\":4.0}}", json);
+		Assert.Equal(bounds, JsonConvert.DeserializeObject<Bounds>(json, new BoundsConverter()));
+		Assert.Equal(new Vector3(2, 3, 4), JsonConvert.DeserializeObject<Vector3>("{\"x\":2,\"y\":3,\"z\":4}", new Vector3Converter()));
+	}
+
+	[Fact]
+	public void ScenesManagerLoadsEachSceneAndHoldsWorld1UntilReady() {
+		Play.Start();
+		(Action, string)[] scenes = { (ScenesManager.GoToQuests, "Levels"), (ScenesManager.GoToSpells, "Spells"), (ScenesManager.GoToMenu, "Menu"), (ScenesManager.GoToScenario, "Scenario"), (ScenesManager.GoToGame, "ScenarioGame"), (ScenesManager.GoToGame2, "Kingdom"), (ScenesManager.GoToSplash, "Splash"), (ScenesManager.GoToBuild, "KingdomBuild") };
+		// The game calls these from handlers; here each is called directly.
+		foreach ((Action go, string name) in scenes) {
+			Engine.Invoke(go);
+			Engine.Frame();
+			Assert.Equal(name, Engine.ActiveScene);
+		}
+		Engine.Invoke(ScenesManager.LoadGame);
+		Play.Do("wait 0.1");
+		Assert.Null(GameObject.Find("World1"));
+		Engine.Invoke(ScenesManager.IsReadyGame);
+		Engine.Frame();
+		Assert.NotNull(GameObject.Find("World1"));
+		Assert.Equal("KingdomBuild", Engine.ActiveScene);
+	}
+}
