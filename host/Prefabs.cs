@@ -161,9 +161,9 @@ namespace Host {
 				bar.gameObject.SetActive(false);
 			}
 			if (melee) {
-				// Reaches 0.7 past the body on both sides.
+				// Reaches 1 past the body on both sides.
 				BoxCollider2D weapon = Trigger(Make.Add<BoxCollider2D>("Weapon", root.transform, x, y));
-				weapon.size = new Vector2(w + 1.4f, h / 2);
+				weapon.size = new Vector2(w + 2, h / 2);
 				weapon.gameObject.layer = Layers.WEAPON;
 				weapon.gameObject.AddComponent<WeaponController>();
 			}
@@ -175,8 +175,16 @@ namespace Host {
 			T unit = root.AddComponent<T>();
 			unit.scaleX = w;
 			unit.scaleY = h;
-			unit.origin = root.transform;
+			unit.origin = Origin(root, x, y - h / 2);
 			return unit;
+		}
+
+		/// <summary>
+		/// The origin ListMinionsFound measures a unit from: the middle of its bottom edge, a quarter lower,
+		/// so a block on the same ground stands above it as the search asks (distY > 0).
+		/// </summary>
+		static Transform Origin(GameObject root, float x, float bottom) {
+			return Make.Obj("Origin", root.transform, x, bottom - 0.25f).transform;
 		}
 
 		static GameObject Prefab(string path) {
@@ -229,7 +237,7 @@ namespace Host {
 			T trap = root.AddComponent<T>();
 			trap.scaleX = 3;
 			trap.scaleY = 2;
-			trap.origin = root.transform;
+			trap.origin = Origin(root, 1, -0.5f);
 			return trap;
 		}
 

@@ -17,8 +17,10 @@ public abstract class MeleeController : EntityController
 
     protected override void AI()
     {
+        // A unit's distanceX runs from this one's middle: it swings once the target is within half a
+        // unit of its side, a king's as a soldier's.
         ListMinionsFound.Telemetry t = GetCloserMinionBlock();
-        if (IsEnemyClose() || (t != null && t.distanceX < 1))
+        if (IsEnemyClose() || (t != null && t.distanceX < scaleX / 2 + 0.5f))
             Attack();
     }
 
@@ -44,8 +46,8 @@ public abstract class MeleeController : EntityController
 
     public override Vector2 Move()
     {
-        // The unit stands while it swings.
-        return isAttacking ? Vector2.zero : base.Move();
+        // The unit stands while it swings; it keeps falling as gravity has it.
+        return new Vector2(isAttacking ? 0 : base.Move().x, GetComponent<Rigidbody2D>().velocity.y);
     }
 
     public override IEnumerator Defend()

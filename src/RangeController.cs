@@ -45,7 +45,7 @@ public abstract class RangeController : EntityController
 
     public override Vector2 Move()
     {
-        return isAttacking ? Vector2.zero : base.Move();
+        return new Vector2(isAttacking ? 0 : base.Move().x, GetComponent<Rigidbody2D>().velocity.y);
     }
 
     public override IEnumerator Defend()
