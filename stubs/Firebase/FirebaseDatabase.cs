@@ -30,8 +30,7 @@ namespace Firebase.Database
             if (tree == null)
             {
                 file = Environment.GetEnvironmentVariable("GAME_DATABASE_FILE");
-                tree = file != null && File.Exists(file) ? Parse(File.ReadAllText(file)) as JObject : null;
-                tree = tree ?? new JObject();
+                tree = (file != null && File.Exists(file) ? Parse(File.ReadAllText(file)) as JObject : null) ?? new JObject();
             }
             return tree;
         }

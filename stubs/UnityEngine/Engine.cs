@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 
@@ -12,8 +11,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
-        public static int ScreenWidth = 1280, ScreenHeight = 720;
+        internal const float FrameTime = 0.02f;
+        public const int ScreenWidth = 1280, ScreenHeight = 720;
         public static bool PointerOverUI, QuitRequested;
         public static Action<string> Log = Console.WriteLine;
         public static List<string> GuiLabels { get; } = new List<string>();
@@ -32,14 +31,11 @@ namespace UnityEngine
         internal static float scroll;
         internal static Vector2? guiClick;
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static string building;
         static int frame;
         static List<Object> toDestroy = new List<Object>();
         static List<(Object obj, double at)> timed = new List<(Object, double)>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static readonly MainLoop loop = new MainLoop();
-
-        internal static string CurrentScene => building ?? ActiveScene;
 
         // Prefabs and scenes
 
@@ -61,13 +57,8 @@ namespace UnityEngine
 
         static void Build(string name)
         {
-            building = name;
-            try
-            {
-                if (scenes.TryGetValue(name, out var build)) build();
-                else Log("Scene not registered: " + name);
-            }
-            finally { building = null; }
+            if (scenes.TryGetValue(name, out var build)) build();
+            else Log("Scene not registered: " + name);
         }
 
         // Frames
@@ -263,41 +254,25 @@ namespace UnityEngine
 
         // Coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Resume(co);
-            return co;
         }
 
         static void Resume(Coroutine co)
         {
             co.frame = frame;
-            while (co.stack.Count > 0)
+            try
             {
-                var e = co.stack.Peek();
-                try
+                if (co.routine.MoveNext())
                 {
-                    if (!e.MoveNext())
-                    {
-                        co.stack.Pop();
-                        continue;
-                    }
-                }
-                catch (Exception x)
-                {
-                    Log(x.ToString());
-                    break;
-                }
-                if (e.Current is IEnumerator inner) co.stack.Push(inner);
-                else
-                {
-                    if (e.Current is WaitForSeconds w) co.until = time + w.seconds;
+                    if (co.routine.Current is WaitForSeconds w) co.until = time + w.seconds;
                     return;
                 }
             }
+            catch (Exception x) { Log(x.ToString()); }
             co.done = true;
         }
 
@@ -305,8 +280,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) return original.CloneRaw();
+            var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var g = CloneTree(src, null, map);
             foreach (var c in map.Values.OfType<Component>().Where(c => !(c is Transform)).ToArray()) RemapFields(c, map);
@@ -321,7 +295,6 @@ namespace UnityEngine
             var g = (GameObject)src.CloneRaw();
             map[src] = g;
             g.template = g.dontDestroy = false;
-            g.scene = CurrentScene;
             g.components = new List<Component>();
             objects.Add(g);
             foreach (var c in src.components)
@@ -341,7 +314,6 @@ namespace UnityEngine
         }
 
         static Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
-        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance);
 
         static void RemapFields(object o, Dictionary<object, object> map)
         {
@@ -361,7 +333,7 @@ namespace UnityEngine
             }
         }
 
-        // Lists, arrays and dictionaries are copied so a clone does not share them with its original.
+        // Lists and arrays are copied so a clone does not share them with its original.
         static object Remap(object v, Dictionary<object, object> map)
         {
             switch (v)
@@ -379,34 +351,17 @@ namespace UnityEngine
                     return b;
             }
             var type = v.GetType();
-            if (!type.IsGenericType || type.Namespace != "System.Collections.Generic") return v;
-            if (v is IList list)
-            {
-                var c = (IList)Activator.CreateInstance(type);
-                foreach (var x in list) c.Add(Remap(x, map));
-                return c;
-            }
-            if (v is IDictionary dict)
-            {
-                var c = (IDictionary)Activator.CreateInstance(type);
-                foreach (DictionaryEntry x in dict) c.Add(x.Key, x.Value);
-                return c;
-            }
-            return v;
+            if (!(v is IList list) || !type.IsGenericType || type.Namespace != "System.Collections.Generic") return v;
+            var c = (IList)Activator.CreateInstance(type);
+            foreach (var x in list) c.Add(Remap(x, map));
+            return c;
         }
 
-        // A listener on a cloned button calls the clone's components, also through a lambda's captures.
+        // A persistent call on a cloned toggle calls the clone's component.
         static Delegate Rebind(Delegate d, Dictionary<object, object> map)
         {
-            var target = d.Target;
-            object n = target;
-            if (target is Object) n = Remap(target, map);
-            else if (target != null && target.GetType().IsDefined(typeof(CompilerGeneratedAttribute)))
-            {
-                n = memberwiseClone.Invoke(target, null);
-                RemapFields(n, map);
-            }
-            return ReferenceEquals(n, target) ? d : Delegate.CreateDelegate(d.GetType(), n, d.Method);
+            var n = d.Target is Object t ? Remap(t, map) : d.Target;
+            return ReferenceEquals(n, d.Target) ? d : Delegate.CreateDelegate(d.GetType(), n, d.Method);
         }
 
         // The main loop's scheduler: game code runs in tasks on it, continuations wait in its queue.

@@ -12,12 +12,12 @@ namespace UnityEngine
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
+        public Vector2 position { get; }
+        public Vector2 deltaPosition { get; }
     }
 
     public static class Input
@@ -27,9 +27,9 @@ namespace UnityEngine
         public static bool mousePresent => true;
         public static int touchCount => 0;
 
-        public static bool GetMouseButtonDown(int button) => button == 0 && Engine.down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && Engine.up;
-        public static bool GetMouseButton(int button) => button == 0 && Engine.held;
+        public static bool GetMouseButtonDown(int button) => Engine.down;
+        public static bool GetMouseButtonUp(int button) => Engine.up;
+        public static bool GetMouseButton(int button) => Engine.held;
         public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
         public static Touch GetTouch(int index) => default;
     }
@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public enum SystemLanguage { English, Spanish }
 
-    public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { }
 
     public static class Application
     {
@@ -73,20 +73,15 @@ namespace UnityEngine
         static readonly string[] names = { "Default", "Player", "Enemy", "EnemyBuilding", "PlayerBuilding", "Weapon", "Died", "Ground",
             "PlayerDetector", "EnemyDetector", "BuildingDestroyed", "Projectile", "Shield", "BuildingEnemy", "BuildingPlayer" };
 
-        // Default is 0; the project's own layers start at 8, as user layers do.
-        public static int NameToLayer(string layerName)
-        {
-            int i = Array.IndexOf(names, layerName);
-            return i <= 0 ? i : i + 7;
-        }
+        public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; } = true;
-        public float depth { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
+        public bool orthographic => true;
+        public float depth => 0;
+        public float nearClipPlane => 0.3f;
 
         public static Camera main =>
             Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
@@ -126,13 +121,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
-
         // Prefabs come from the host; text from the output's Resources folder; the rest are blank placeholders.
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (Engine.prefabs.TryGetValue(path, out var asset)) return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
-            if (loaded.TryGetValue((path, systemTypeInstance), out var o)) return o;
+            Object o;
             string name = Path.GetFileName(path);
             if (systemTypeInstance == typeof(TextAsset))
             {
@@ -146,7 +139,7 @@ namespace UnityEngine
             else if (systemTypeInstance == typeof(Texture)) o = new Texture();
             else return null;
             o.name = name;
-            return loaded[(path, systemTypeInstance)] = o;
+            return o;
         }
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -179,8 +172,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        // Keeps its parameters; no animation plays.
         Dictionary<string, object> parameters = new Dictionary<string, object>();
-
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => id;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
@@ -38,11 +37,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var g = target as GameObject ?? (target as Component)?.gameObject;
-            g.transform.root.gameObject.dontDestroy = true;
-        }
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).dontDestroy = true; }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -58,7 +53,6 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         internal bool template, dontDestroy;
-        internal string scene;
         bool active = true;
 
         public Transform transform { get; internal set; }
@@ -74,7 +68,6 @@ namespace UnityEngine
             this.name = name;
             transform = new Transform { gameObject = this };
             components.Add(transform);
-            scene = Engine.CurrentScene;
             Engine.objects.Add(this);
         }
 
@@ -87,18 +80,16 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (T)Activator.CreateInstance(typeof(T), true);
             c.gameObject = this;
             if (c is Transform t)
             {
                 // A RectTransform replaces the plain Transform, as in the editor.
                 t.Take(transform);
                 components[0] = transform = t;
-                return t;
+                return c;
             }
             components.Add(c);
             if (c is MonoBehaviour m && !template && activeInHierarchy) Engine.Wake(m);
@@ -151,33 +142,22 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                if (value == isEnabled) return;
-                isEnabled = value;
-                if (value && this is MonoBehaviour m && m.awoken && !gameObject.template && gameObject.activeInHierarchy) Engine.Call(m, "OnEnable");
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null));
+        public void StartCoroutine(string methodName) { StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null)); }
     }
 
-    public sealed class Coroutine
+    sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal double until;
         internal int frame;
         internal bool done;

@@ -7,12 +7,12 @@ namespace UnityEngine
 {
     public class Rigidbody2D : Component
     {
+        public float gravityScale { get; set; } = 1;
         internal Vector2 impact;
 
         public Vector2 velocity { get; set; }
         public bool isKinematic { get; set; }
         public float mass { get; set; } = 1;
-        public float gravityScale { get; set; } = 1;
         public float rotation { get => transform.rotation.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
 
         public void AddForce(Vector2 force) { velocity += force / mass * Engine.FrameTime; }
@@ -22,7 +22,7 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        internal Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
         internal abstract (Vector2 min, Vector2 max) Box();
     }
@@ -34,7 +34,7 @@ namespace UnityEngine
         internal override (Vector2, Vector2) Box()
         {
             var min = Vector2.positiveInfinity;
-            var max = -min;
+            var max = min * -1;
             for (int i = 0; i < 4; i++)
             {
                 var p = transform.TransformPoint(new Vector3(offset.x + size.x * ((i & 1) - 0.5f), offset.y + size.y * ((i >> 1) - 0.5f)));
@@ -71,7 +71,7 @@ namespace UnityEngine
 
     public struct RaycastHit2D
     {
-        public Collider2D collider { get; internal set; }
+        internal Collider2D collider;
         public Transform transform { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -93,18 +93,15 @@ namespace UnityEngine
         static List<Collider2D> Colliders() =>
             Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+        // Only a private method that nothing calls uses it: no effect.
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore)
         {
             if (ignore) ignored.Add(Key(a, b));
             else ignored.Remove(Key(a, b));
         }
 
         // The project's layer collision matrix; the host sets it as the project settings would.
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-        {
-            if (ignore) layers.Add((Math.Min(a, b), Math.Max(a, b)));
-            else layers.Remove((Math.Min(a, b), Math.Max(a, b)));
-        }
+        public static void IgnoreLayerCollision(int a, int b) { layers.Add((Math.Min(a, b), Math.Max(a, b))); }
 
         static bool Ignored(Collider2D a, Collider2D b) =>
             ignored.Contains(Key(a, b)) || layers.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));

@@ -86,7 +86,7 @@ namespace UnityEngine
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public void Translate(Vector3 translation) { position += rotation * translation; }
-        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
+        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }

@@ -34,13 +34,13 @@ namespace UnityEngine.UI
     {
         public Sprite sprite { get; set; }
         public bool preserveAspect { get; set; }
-        public Color color { get; set; } = new Color(1, 1, 1);
+        public Color color { get; set; } = new Color(1, 1, 1, 1);
     }
 
     public class Button : Behaviour
     {
         public bool interactable { get; set; } = true;
-        public UnityEvent onClick { get; set; } = new UnityEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
     }
 
     public class Toggle : Behaviour
@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(); } }
         public bool interactable { get; set; } = true;
         // The scene's persistent calls, wired by the host; they run on every change of isOn.
-        public UnityEvent onValueChanged { get; set; } = new UnityEvent();
+        public UnityEvent onValueChanged { get; } = new UnityEvent();
     }
 
     public class ScrollRect : Behaviour
