@@ -20,9 +20,6 @@ public class Entity {
 	// A minion's mana cost; a spell's recharge in seconds.
 	public float timeSpawn;
 
-	public Entity() {
-	}
-
 	protected Entity(Type type, float life, float armor, float dmg, float timeSpawn) {
 		this.type = type;
 		this.life = life;

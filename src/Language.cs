@@ -3,8 +3,7 @@ using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
-/// The texts of one language, read from XML:
-/// &lt;Language&gt;&lt;resources&gt;&lt;String&gt;&lt;key/&gt;&lt;value/&gt;&lt;/String&gt;...&lt;/resources&gt;&lt;/Language&gt;
+/// The texts of one language, read from an XML file in Resources/Language.
 /// </summary>
 public class Language {
 

@@ -17,8 +17,7 @@ public abstract class MeleeController : EntityController
 
     protected override void AI()
     {
-        // A unit's distanceX runs from this one's middle: it swings once the target is within half a
-        // unit of its side, a king's as a soldier's.
+        // distanceX is from this unit's middle: it swings within half a unit of its side.
         ListMinionsFound.Telemetry t = GetCloserMinionBlock();
         if (IsEnemyClose() || (t != null && t.distanceX < scaleX / 2 + 0.5f))
             Attack();
@@ -32,8 +31,7 @@ public abstract class MeleeController : EntityController
 
     private IEnumerator UseWeapon()
     {
-        // The weapon is put away and drawn again, so its trigger touches the target anew with hit
-        // cleared: one hit per swing, one swing a second.
+        // Drawn again, the weapon's trigger touches the target anew: one hit per swing, a swing a second.
         isAttacking = true;
         weapon.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);

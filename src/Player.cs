@@ -68,7 +68,7 @@ public class Player {
 	}
 
 	public Entity GetMinion(Entity.Type type) {
-		Entity minion = LoadManager.GetInstance ().LoadMinions ().Find (e => e.type == type).Copy ();
+		Entity minion = Game.game.GetMinion (type);
 		minion.ApplyUpdate (GetUpdate (type));
 		return minion;
 	}

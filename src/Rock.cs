@@ -1,8 +1,7 @@
 public class Rock : Spell {
 
-	public float mass;
+	public float mass = 20;
 
 	public Rock() : base (TypeSpell.ROCK, 20, 10, 20) {
-		mass = 20;
 	}
 }

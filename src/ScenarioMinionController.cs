@@ -8,12 +8,12 @@ public class ScenarioMinionController : MonoBehaviour
 {
     public GameObject target;
     public bool active;
-    public float speed = 4;
+    private const float SPEED = 4;
 
     void Update()
     {
         Vector3 position = transform.position;
-        float step = speed * Time.deltaTime;
+        float step = SPEED * Time.deltaTime;
         if (active && target != null)
             position.x += Mathf.Clamp(target.transform.position.x - position.x, -step, step);
         else if (target == null)

@@ -3,10 +3,9 @@
 /// </summary>
 public class Shield : Spell {
 
-	public float duration;
+	public float duration = 5;
 
 	public Shield() : base (TypeSpell.SHIELD, 25, 20, 0) {
-		duration = 5;
 	}
 
 	public override float GetValue(string key) {
