@@ -9,10 +9,10 @@ namespace Host {
 	/// </summary>
 	public static class BattleScene {
 		public static void Build() {
-			Camera camera = MainCamera(70, 8, true);
+			Camera camera = Scenes.MainCamera(70, 8, 10, true);
 			PlayerKingdomController king = Prefabs.Unit<PlayerKingdomController>(Make.Obj("KingPlayer"), "Player");
 			PlayerKingdomController enemy = Prefabs.Unit<PlayerKingdomController>(Make.Obj("KingEnemy"), "Enemy");
-			Clouds(70);
+			Scenes.Clouds("Clouds", 70);
 
 			Transform canvas = Make.Obj("Canvas").transform;
 			Transform status = Make.Obj("StatusBar", canvas).transform;
@@ -65,19 +65,19 @@ namespace Host {
 			List<GameObject> minions = new List<GameObject>(), spells = new List<GameObject>();
 			Player player = Game.game?.skirmish?.player1;
 			foreach (Entity.Type type in player?.minions ?? new List<Entity.Type>()) {
-				Button button = Make.Button("Spawn" + Title(type), down.transform);
+				Button button = Make.Button("Spawn" + Scenes.Title(type), down.transform);
 				SpawnMinionButtonController spawn = button.gameObject.AddComponent<SpawnMinionButtonController>();
 				spawn.type = type;
 				spawn.image = Make.Add<Image>("Icon", button.transform);
 				spawn.loading = Make.Add<Image>("Loading", button.transform).gameObject;
-				spawn.timer = Make.Text(Title(type) + "Timer", button.transform).gameObject;
+				spawn.timer = Make.Text(Scenes.Title(type) + "Timer", button.transform).gameObject;
 				spawn.textgold = Make.Text("Cost", button.transform);
 				Make.Wire(button.gameObject, spawn, "OnClick");
 				minions.Add(button.gameObject);
 			}
 			foreach (Spell.TypeSpell type in player?.spells ?? new List<Spell.TypeSpell>()) {
-				spells.Add(Make.Button("Spell" + Title(type), down.transform, game, "InstantiateSpell", type).gameObject);
-				Make.Button("Cast" + Title(type), cast.transform, casting, "InstantiateSpell", type);
+				spells.Add(Make.Button("Spell" + Scenes.Title(type), down.transform, game, "InstantiateSpell", type).gameObject);
+				Make.Button("Cast" + Scenes.Title(type), cast.transform, casting, "InstantiateSpell", type);
 			}
 
 			GameOver2Controller result = over.AddComponent<GameOver2Controller>();
@@ -108,52 +108,13 @@ namespace Host {
 			dialog.bubble = Prefabs.Bubble;
 			dialog.player = king.gameObject;
 
-			// GenerateMap lays the map in Awake, so its fields are set while its object is inactive.
-			GameObject map = Make.Obj("Map");
-			map.SetActive(false);
-			GenerateMap generate = map.AddComponent<GenerateMap>();
-			generate.background = camera.transform.Find("Background").GetComponent<SpriteRenderer>();
-			generate.kingPlayer = king.gameObject;
-			generate.kingEnemy = enemy.gameObject;
-			generate.gameMode = true;
-			game.mapGenerator = generate;
-			map.SetActive(true);
-		}
-
-		/// <summary>Camera.main: with CameraScript, a "Background" child and its filter child(0).</summary>
-		internal static Camera MainCamera(float x, float y, bool script) {
-			GameObject obj = Make.Obj("Main Camera");
-			obj.transform.position = new Vector3(x, y, -15);
-			Camera camera = obj.AddComponent<Camera>();
-			camera.orthographicSize = 10;
-			if (script) {
-				GameObject background = Make.Obj("Background", obj.transform);
-				background.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Texture/Background/sky_down");
-				GameObject filter = Make.Obj("Filter", background.transform);
-				filter.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Texture/UI/filter");
-				filter.SetActive(false);
-				obj.AddComponent<CameraScript>().freeCamera = true;
-			}
-			return camera;
-		}
-
-		internal static void Clouds(float x) {
-			Transform clouds = Make.Add<SkyParallaxController>("Clouds").transform;
-			for (int i = 0; i < 3; i++) {
-				Make.Add<SpriteRenderer>("Cloud" + (i + 1), clouds, x - 30 + 40 * i, 14).sprite = Resources.Load<Sprite>("Texture/Background/cloud");
-			}
+			game.mapGenerator = Scenes.Map(camera.transform.Find("Background").GetComponent<SpriteRenderer>(), enemy.gameObject, king.gameObject);
 		}
 
 		static GameObject Star(string name, Transform parent) {
 			GameObject star = Make.Text(name, parent, "*").gameObject;
 			star.SetActive(false);
 			return star;
-		}
-
-		/// <summary>SOLDIER gives "Soldier", as the buttons are named.</summary>
-		internal static string Title(object value) {
-			string s = value.ToString();
-			return s.Substring(0, 1) + s.Substring(1).ToLower();
 		}
 	}
 }

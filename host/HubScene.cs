@@ -7,32 +7,10 @@ namespace Host {
 	/// </summary>
 	public static class HubScene {
 		public static void Build() {
-			Sprite blank = Resources.Load<Sprite>("Texture/UI/blank");
-
-			GameObject cam = Make.Obj("Main Camera");
-			cam.transform.position = new Vector3(97, 8, -15);
-			cam.AddComponent<Camera>().orthographicSize = 10;
-			CameraScript cameraScript = cam.AddComponent<CameraScript>();
-			cameraScript.freeCamera = true;
-			SpriteRenderer background = Make.Add<SpriteRenderer>("Background", cam.transform);
-			background.sprite = blank;
-
-			Transform sky = Make.Add<SkyParallaxController>("Sky").transform;
-			for (int i = 0; i < 3; i++) {
-				Make.Add<SpriteRenderer>("Cloud" + (i + 1), sky, 60 + i * 40, 14).sprite = blank;
-			}
-
-			GameObject king = Make.Obj("King");
-			Prefabs.Unit<PlayerKingdomController>(king, "EnemyBuilding");
-
-			// GenerateMap builds the kingdom in Awake, so its fields are set while it is inactive.
-			GameObject mapObj = Make.Obj("Map");
-			mapObj.SetActive(false);
-			GenerateMap map = mapObj.AddComponent<GenerateMap>();
-			map.loadPlayerKingdom = true;
-			map.background = background;
-			map.kingEnemy = king;
-			mapObj.SetActive(true);
+			Camera camera = Scenes.MainCamera(97, 8, 10, true);
+			Scenes.Clouds("Sky", 90);
+			PlayerKingdomController king = Prefabs.Unit<PlayerKingdomController>(Make.Obj("King"), "EnemyBuilding");
+			GenerateMap map = Scenes.Map(camera.transform.Find("Background").GetComponent<SpriteRenderer>(), king.gameObject);
 
 			// Menu2Controller comes first, so its Start opens the windows before they close themselves.
 			GameObject canvas = Make.Obj("Canvas");
@@ -40,13 +18,7 @@ namespace Host {
 			Transform ui = canvas.transform;
 			BuildController build = Make.Add<BuildController>("BuildController");
 
-			Transform top = Make.Obj("TopBar", ui).transform;
-			menu2.nameTxt = Make.Text("Name", top);
-			menu2.gold = Make.Text("Gold", top);
-			menu2.level = Make.Text("Level", top);
-			menu2.exp = Make.Text("Exp", top);
-			menu2.maxExp = Make.Text("MaxExp", top);
-			menu2.expBar = Make.Add<UIProgressBar>("ExpBar", top);
+			Scenes.Stats(Make.Obj("TopBar", ui).transform, out menu2.nameTxt, out menu2.gold, out menu2.level, out menu2.exp, out menu2.maxExp, out menu2.expBar);
 
 			GameObject menu = Make.Obj("Menu", ui);
 			EMOpenCloseMotion menuMotion = menu.AddComponent<EMOpenCloseMotion>();
@@ -55,7 +27,7 @@ namespace Host {
 			Make.Button("Build", menu.transform, build, "OnClickBuilding");
 			Make.Button("OpenRightBar", menu.transform, menu2, "OnClickOpenRightBar");
 
-			GameObject rightBar = Window("RightBar", ui, null);
+			GameObject rightBar = Window(Make.Obj("RightBar", ui), null, "RightBar", false);
 			menu2.rightBar = rightBar;
 
 			GameObject detail = Make.Obj("Detail", ui);
@@ -84,7 +56,7 @@ namespace Host {
 			menu2.loading = Make.Obj("Loading", ui);
 			Make.Text("LoadingText", menu2.loading.transform, "Loading...");
 
-			menu2.windowQuest = Window(LevelsScene.Quests(ui).gameObject, menu.transform, "Quests");
+			menu2.windowQuest = Window(LevelsScene.Quests(ui).gameObject, menu.transform, "Quests", false);
 
 			// Build mode: every child of BuildUI opens while building; the item buttons sit under a ScrollRect.
 			Transform buildUI = Make.Obj("BuildUI", ui).transform;
@@ -113,10 +85,10 @@ namespace Host {
 			GameObject shop = Window("Shop", ui, rightBar.transform);
 			menu2.shopWindow = shop;
 			foreach (Entity.Type type in new[] { Entity.Type.SOLDIER, Entity.Type.ARCHER, Entity.Type.KNIGHT, Entity.Type.ROGUE, Entity.Type.PRIEST }) {
-				ShopRow(shop.transform, Title(type), type, type == Entity.Type.KNIGHT ? 200 : 100);
+				ShopRow(shop.transform, Scenes.Title(type), type, type == Entity.Type.KNIGHT ? 200 : 100);
 			}
 			foreach (Block.Type type in new[] { Block.Type.block9, Block.Type.block12, Block.Type.block13, Block.Type.stone1, Block.Type.stone2, Block.Type.stone3 }) {
-				ShopRow(shop.transform, Title(type), Entity.Type.BUILDING, type < Block.Type.stone1 ? 20 : 40).buildingType = type;
+				ShopRow(shop.transform, Scenes.Title(type), Entity.Type.BUILDING, type < Block.Type.stone1 ? 20 : 40).buildingType = type;
 			}
 			ShopRow(shop.transform, "Cannon", Entity.Type.TRAP, 300).trapType = Trap.TrapType.CANNON;
 			ShopRow(shop.transform, "Chest", Entity.Type.TRAP, 200).trapType = Trap.TrapType.CHEST;
@@ -147,7 +119,7 @@ namespace Host {
 			update.spawnBtn = Make.Button("SpawnUp", panel.transform, update, "OnClickSpawn").gameObject;
 			select.minionController = panel;
 
-			menu2.windowSpell = Window(SpellsScene.Book(ui).gameObject, rightBar.transform, "Spells");
+			menu2.windowSpell = Window(SpellsScene.Book(ui).gameObject, rightBar.transform, "Spells", true);
 
 			GameObject kingWindow = Window("KingStats", ui, rightBar.transform);
 			menu2.windowKing = kingWindow;
@@ -184,21 +156,21 @@ namespace Host {
 			Make.Button("Exit", exit.transform, menu2, "Exit");
 		}
 
-		/// <summary>
-		/// A window "{key}Window" that starts closed, with a Close{key} button and, under opener, a {key} button that opens it.
-		/// </summary>
 		static GameObject Window(string key, Transform parent, Transform opener) {
-			return Window(Make.Obj(key == "RightBar" ? key : key + "Window", parent), opener, key);
+			return Window(Make.Obj(key + "Window", parent), opener, key, true);
 		}
 
-		static GameObject Window(GameObject window, Transform opener, string key) {
+		/// <summary>
+		/// Makes window start closed, titled key, with a {key} button under opener that opens it and, if close, a Close{key} button.
+		/// </summary>
+		static GameObject Window(GameObject window, Transform opener, string key, bool close) {
 			EMOpenCloseMotion motion = window.AddComponent<EMOpenCloseMotion>();
 			window.AddComponent<StartClosed>();
 			Make.Text(key + "Title", window.transform, key);
 			if (opener != null) {
 				Make.Button(key, opener, motion, "Open", false);
 			}
-			if (key != "RightBar" && key != "Quests") {
+			if (close) {
 				Make.Button("Close" + key, window.transform, motion, "Close", false);
 			}
 			return window;
@@ -215,11 +187,6 @@ namespace Host {
 			row.number_text = Make.Text(name + "Left", row.transform);
 			Make.Button("Buy" + name, row.transform, row, "OnClickBuy");
 			return row;
-		}
-
-		static string Title(object type) {
-			string s = type.ToString();
-			return char.ToUpper(s[0]) + s.Substring(1).ToLower();
 		}
 
 		static GameObject MinionButton(SelectMinionController select, string name, int type) {

@@ -37,12 +37,12 @@ namespace Host {
 			return button;
 		}
 
-		public static Toggle Toggle(string name, Transform parent, Component target = null, string method = null, params object[] args) {
-			Toggle toggle = Add<Toggle>(name, parent);
-			if (target != null) {
-				toggle.onValueChanged.AddListener(Wire(toggle.gameObject, target, method, args).Invoke);
-			}
-			return toggle;
+		/// <summary>Adds a Toggle, then the handler T, to obj: a change of the toggle calls T.method.</summary>
+		public static T Toggle<T>(GameObject obj, string method) where T : Component {
+			Toggle toggle = obj.AddComponent<Toggle>();
+			T target = obj.AddComponent<T>();
+			toggle.onValueChanged.AddListener(Wire(obj, target, method).Invoke);
+			return target;
 		}
 
 		public static Call Wire(GameObject obj, Component target, string method, params object[] args) {

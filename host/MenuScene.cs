@@ -8,10 +8,10 @@ namespace Host {
 	/// </summary>
 	public static class MenuScene {
 		public static void Build() {
-			BattleScene.MainCamera(0, 5, false);
+			Scenes.MainCamera(0, 5, 10, false);
 			MenuController menu = Make.Add<MenuController>("MenuController");
 			menu.sky = Make.Add<SpriteRenderer>("Sky", null, 0, 5).gameObject;
-			BattleScene.Clouds(0);
+			Scenes.Clouds("Clouds", 0);
 			// Stand-in tiles, replaced by the current world's at their places.
 			menu.tile1 = Make.Obj("Tile1", null, -32, 4.55f);
 			menu.tile2 = Make.Obj("Tile2", null, 32, 4.55f);
@@ -20,13 +20,7 @@ namespace Host {
 			Make.Add<DeleteTriggerController>("DeleteTrigger", null, -20, 2).gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 
 			Transform canvas = Make.Obj("Canvas").transform;
-			Transform stats = Make.Obj("Stats", canvas).transform;
-			menu.nameTxt = Make.Text("Name", stats);
-			menu.gold = Make.Text("Gold", stats);
-			menu.level = Make.Text("Level", stats);
-			menu.exp = Make.Text("Exp", stats);
-			menu.maxExp = Make.Text("MaxExp", stats);
-			menu.expBar = Make.Add<UIProgressBar>("ExpBar", stats);
+			Scenes.Stats(Make.Obj("Stats", canvas).transform, out menu.nameTxt, out menu.gold, out menu.level, out menu.exp, out menu.maxExp, out menu.expBar);
 
 			GameObject buttons = Make.Obj("Buttons", canvas);
 			Make.Button("Quests", buttons.transform, menu, "OnClickQuests");

@@ -8,11 +8,11 @@ namespace Host {
 	/// path, and the few that scenes hand to the scripts' fields. Art is blank placeholders.
 	/// </summary>
 	public static class Prefabs {
-		public static GameObject Explosion, GridLine, GestureLine, Gesture, Bubble, BuildButton;
+		public static GameObject GridLine, GestureLine, Gesture, Bubble, BuildButton;
 
 		public static void Register() {
-			Explosion = Engine.CreatePrefab("Explosion");
-			Explosion.AddComponent<SpriteRenderer>().sprite = Art("Texture/Spells/explosion");
+			GameObject explosion = Engine.CreatePrefab("Explosion");
+			explosion.AddComponent<SpriteRenderer>().sprite = Art("Texture/Spells/explosion");
 
 			Unit<ArcherController>(Prefab("Prefab/Minions/Peasant"), "Player");
 			Unit<SoldierController>(Prefab("Prefab/Minions/Soldier"), "Player");
@@ -79,10 +79,10 @@ namespace Host {
 			rock.AddComponent<CircleCollider2D>();
 			rock.AddComponent<TargetJoint2D>();
 			rock.AddComponent<RockController>();
-			Projectile("Prefab/Projectile/Cannonball", "Texture/Objects/cannonball", 0.3f).AddComponent<ProjectileCannon>().explosion = Explosion;
+			Projectile("Prefab/Projectile/Cannonball", "Texture/Objects/cannonball", 0.3f).AddComponent<ProjectileCannon>().explosion = explosion;
 			GameObject fireball = Projectile("Prefab/Spells/Fireball/Fireball", "Texture/Spells/Fireball/Big/fireball_1", 0.5f);
 			fireball.AddComponent<TargetJoint2D>();
-			fireball.AddComponent<FireballController>().explosion = Explosion;
+			fireball.AddComponent<FireballController>().explosion = explosion;
 			GameObject shield = Prefab("Prefab/Spells/Shield");
 			shield.layer = Layers.SHIELD;
 			shield.AddComponent<SpriteRenderer>().sprite = Art("Texture/Spells/Shield/bubble-128px");
@@ -105,16 +105,10 @@ namespace Host {
 			questController.stars.SetActive(false);
 			Make.Button("Fight", quest.transform, questController, "OnClickFight");
 
-			GameObject selectMinion = Prefab("Prefab/UI/SelectMinion");
-			Toggle minionToggle = selectMinion.AddComponent<Toggle>();
-			ScenarioSelectMinionButton minionButton = selectMinion.AddComponent<ScenarioSelectMinionButton>();
-			minionButton.minionImage = Make.Add<Image>("Icon", selectMinion.transform);
-			minionToggle.onValueChanged.AddListener(Make.Wire(selectMinion, minionButton, "OnClick").Invoke);
-			GameObject selectSpell = Prefab("Prefab/UI/SelectSpell");
-			Toggle spellToggle = selectSpell.AddComponent<Toggle>();
-			ScenarioSelectSpellButton spellButton = selectSpell.AddComponent<ScenarioSelectSpellButton>();
-			spellButton.spellImage = Make.Add<Image>("Icon", selectSpell.transform);
-			spellToggle.onValueChanged.AddListener(Make.Wire(selectSpell, spellButton, "OnClick").Invoke);
+			ScenarioSelectMinionButton minionButton = Make.Toggle<ScenarioSelectMinionButton>(Prefab("Prefab/UI/SelectMinion"), "OnClick");
+			minionButton.minionImage = Make.Add<Image>("Icon", minionButton.transform);
+			ScenarioSelectSpellButton spellButton = Make.Toggle<ScenarioSelectSpellButton>(Prefab("Prefab/UI/SelectSpell"), "OnClick");
+			spellButton.spellImage = Make.Add<Image>("Icon", spellButton.transform);
 
 			// Not loaded by path: the scenes put these in the scripts' fields.
 			GridLine = Engine.CreatePrefab("GridLine");

@@ -8,7 +8,7 @@ namespace Host {
 	/// </summary>
 	public static class ScenarioScene {
 		public static void Build() {
-			BattleScene.MainCamera(0, 3, false);
+			Scenes.MainCamera(0, 3, 10, false);
 			GameObject sky = Make.Obj("Sky", null, 0, 3);
 			sky.AddComponent<SpriteRenderer>();
 			// A stand-in tile, replaced by the opponent's world tile at its place.

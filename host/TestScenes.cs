@@ -12,7 +12,7 @@ namespace Host {
 		}
 
 		public static void ScenarioGame() {
-			MainCamera(0, 0, 5);
+			Scenes.MainCamera(0, 0, 5, false);
 			Make.Obj("ScenarioGame");
 		}
 
@@ -20,7 +20,7 @@ namespace Host {
 		/// One world unit is one screen pixel here, so `press 56 680` presses the EN button.
 		/// </summary>
 		public static void Gui() {
-			MainCamera(Engine.ScreenWidth / 2f, Engine.ScreenHeight / 2f, Engine.ScreenHeight / 2f);
+			Scenes.MainCamera(Engine.ScreenWidth / 2f, Engine.ScreenHeight / 2f, Engine.ScreenHeight / 2f, false);
 			Make.Add<LocalizationManager>("LocalizationManager");
 			GUITest test = Make.Add<GUITest>("GUITest");
 			test.EN = Resources.Load<Texture>("Texture/Flags/EN");
@@ -33,21 +33,13 @@ namespace Host {
 		/// block, trap and minion that asks BuildController to make a new one to drag.
 		/// </summary>
 		public static void CreationMode() {
-			Camera camera = MainCamera(0, 0, 8);
+			Camera camera = Scenes.MainCamera(0, 0, 8, false);
 			Transform background = Make.Obj("Background", camera.transform).transform;
 			Make.Add<SpriteRenderer>("Filter", background).sprite = Resources.Load<Sprite>("Texture/UI/filter");
 			camera.gameObject.AddComponent<CameraScript>().freeCamera = true;
 			SpriteRenderer sky = Make.Add<SpriteRenderer>("Sky");
-			GameObject king = Make.Obj("King");
-			Prefabs.Unit<PlayerKingdomController>(king, "Player");
-			// GenerateMap builds in Awake, so its fields are set while its object is inactive.
-			GameObject mapObject = Make.Obj("Map");
-			mapObject.SetActive(false);
-			GenerateMap map = mapObject.AddComponent<GenerateMap>();
-			map.loadPlayerKingdom = true;
-			map.background = sky;
-			map.kingEnemy = king;
-			mapObject.SetActive(true);
+			PlayerKingdomController king = Prefabs.Unit<PlayerKingdomController>(Make.Obj("King"), "Player");
+			GenerateMap map = Scenes.Map(sky, king.gameObject);
 
 			Transform canvas = Make.Obj("Canvas").transform;
 			BuildController build = Make.Add<BuildController>("BuildController");
@@ -88,7 +80,7 @@ namespace Host {
 		/// random 10 by 6 layout.
 		/// </summary>
 		public static void Generator() {
-			MainCamera(2.5f, 4.5f, 7);
+			Scenes.MainCamera(2.5f, 4.5f, 7, false);
 			BoxCollider2D ground = Make.Add<BoxCollider2D>("Ground", null, 2.5f, -1);
 			ground.size = new Vector2(20, 1);
 			ground.gameObject.layer = Layers.GROUND;
@@ -99,13 +91,6 @@ namespace Host {
 			generator.block2x1 = Piece(1, 2);
 			generator.block3x1 = Piece(1, 3);
 			Make.Button("Generate", null, generator, "GenerateBuilding", new BuildingMatrix(10, 6));
-		}
-
-		static Camera MainCamera(float x, float y, float size) {
-			Camera camera = Make.Add<Camera>("Main Camera");
-			camera.transform.position = new Vector3(x, y, -15);
-			camera.orthographicSize = size;
-			return camera;
 		}
 
 		static CreateBlockButtonCREATIONMODE New(Transform palette, BuildController build, string name) {
