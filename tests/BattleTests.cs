@@ -99,6 +99,16 @@ public class BattleTests {
 	}
 
 	[Fact]
+	public void EnemyCannonFiresAtAnApproachingUnit() {
+		StartWith(Stage1Won);
+		Play.Do("scene Levels", "click Fight 2", "wait 2", "click SpawnSoldier");
+		for (int i = 0; i < 30 && !Engine.SceneObjects.Any(g => g.GetComponent<ProjectileCannon>() != null); i++) {
+			Play.Do("wait 0.5");
+		}
+		Assert.Contains(Engine.SceneObjects, g => g.GetComponent<ProjectileCannon>() != null);
+	}
+
+	[Fact]
 	public void PauseFreezesTheBattleResumeGoesOnQuitLeavesUnpaid() {
 		StartWith(Stage1Won);
 		Play.Do("scene Levels", "click Fight 2", "wait 1", "click Pause");
