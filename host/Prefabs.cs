@@ -62,18 +62,17 @@ namespace Host {
 			Trigger(arrow.AddComponent<BoxCollider2D>()).size = new Vector2(0.8f, 0.2f);
 			arrow.AddComponent<ProjectileArrow>();
 
-			// The coin's trigger meets units and the ground; the root's solid box lands it.
+			// The coin's solid box lands it and meets what it touches; its smaller trigger inside
+			// meets the units that walk into it.
 			GameObject gold = Prefab("Prefab/Objects/Gold");
 			gold.AddComponent<SpriteRenderer>().sprite = Art("Texture/Objects/coin");
-			GameObject coin = Make.Obj("Coin", gold.transform);
-			Trigger(coin.AddComponent<BoxCollider2D>()).size = new Vector2(0.6f, 0.6f);
+			GameObject coin = Make.Obj("Coin", gold.transform, 0, 0.25f);
+			coin.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+			Trigger(coin.AddComponent<BoxCollider2D>()).size = new Vector2(0.3f, 0.3f);
 			AudioSource coinAudio = coin.AddComponent<AudioSource>();
 			coinAudio.clip = Resources.Load<AudioClip>("Audio/SFX/coin");
 			coin.AddComponent<GoldController>().goldAudio = coinAudio;
 			gold.AddComponent<Rigidbody2D>();
-			BoxCollider2D goldBox = gold.AddComponent<BoxCollider2D>();
-			goldBox.size = new Vector2(0.5f, 0.5f);
-			goldBox.offset = new Vector2(0, 0.25f);
 
 			GameObject rock = Projectile("Prefab/Projectile/Projectile1", "Texture/Spells/Rock/rock", 0.6f);
 			rock.AddComponent<CircleCollider2D>();

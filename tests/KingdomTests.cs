@@ -31,7 +31,9 @@ public class KingdomTests {
 		StartWith(k => Item(k, "traps", Trap.TrapType.CHEST, 101, 0)["date"] = 1);
 		Assert.Null(Play.Screen("Hour"));
 		Play.Do("press 101 0.5", "release", "wait 4");
-		Assert.True(int.Parse(Play.Screen("Gold").Substring(6)) > 500);
+		int gold = int.Parse(Play.Screen("Gold").Substring(6));
+		Assert.True(gold > 500);
+		Assert.Equal(gold, (int)JObject.Parse(Play.Saved()).SelectToken("game.users.player-1.player.gold"));
 		Assert.StartsWith("Hour: 0:5", Play.Screen("Hour"));
 		Assert.True((long)Kingdom()["traps"].First(t => (bool)t["isBuild"])["date"] > 1);
 	}
