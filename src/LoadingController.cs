@@ -2,10 +2,10 @@ using Firebase.Auth;
 using UnityEngine;
 
 /// <summary>
-/// Splash scene: sets the language, loads the signed-in user's game (or makes and saves a new one)
-/// and then goes to the hub.
+/// Splash scene: sets the language, loads the unit definitions and the signed-in user's game (or
+/// makes and saves a new one) and then goes to the hub.
 /// </summary>
-public class LoadingController : MonoBehaviour, FirebaseUsersManager.OnLoadListener {
+public class LoadingController : MonoBehaviour, FirebaseUsersManager.OnLoadListener, FirebaseEntityManager.OnLoadListener {
 
 	public static bool TEST = false;
 	public static string DATABASE = "game";
@@ -15,6 +15,7 @@ public class LoadingController : MonoBehaviour, FirebaseUsersManager.OnLoadListe
 
 	void Start () {
 		Game.Language = LanguageUtils.Load ();
+		FirebaseEntityManager.GetInstance ().LoadMinions (this);
 		FirebaseUsersManager.GetInstance ().LoadData (this);
 	}
 
@@ -34,5 +35,9 @@ public class LoadingController : MonoBehaviour, FirebaseUsersManager.OnLoadListe
 			Game.SaveGame ();
 		}
 		loaded = true;
+	}
+
+	// The definitions read from the database replace the catalogue; the start does not wait for them.
+	void FirebaseEntityManager.OnLoadListener.OnLoad (bool success) {
 	}
 }

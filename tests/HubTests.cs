@@ -9,12 +9,7 @@ using Xunit;
 /// The hub (KingdomBuild): start and progress, unit definitions, the menu, opponents, world, shop,
 /// upgrades, spell book, level-up and king stats.
 /// </summary>
-public class HubTests : FirebaseEntityManager.OnLoadListener {
-	bool minionsLoaded;
-
-	void FirebaseEntityManager.OnLoadListener.OnLoad(bool success) {
-		minionsLoaded = success;
-	}
+public class HubTests {
 
 	/// <summary>
 	/// A new game started once, its saved progress edited (the user's node under game/users), then started on that database.
@@ -44,17 +39,15 @@ public class HubTests : FirebaseEntityManager.OnLoadListener {
 
 	[Fact]
 	public void MinionsReadFromTheDatabaseReachTheUnitsTheGameHandsOut() {
+		Play.Start();
+		Play.Do("click OpenRightBar", "click Minions", "click Archer");
+		Assert.Equal("Attack: 6", Play.Screen("Attack"));
 		JObject minions = new JObject(new[] { "soldier", "archer", "knight", "rogue", "priest" }.Select(n =>
 			new JProperty(n, JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Minions", n + ".json"))))));
 		minions["archer"]["weapon"]["dmg"] = 11;
 		minions["archer"]["life"] = minions["archer"]["maxLife"] = 90;
 		Play.Start(new JObject(new JProperty("minions", minions)).ToString());
 		Play.Do("click OpenRightBar", "click Minions", "click Archer");
-		Assert.Equal("Attack: 6", Play.Screen("Attack"));
-		// Nothing in the game calls FirebaseEntityManager.LoadMinions.
-		Engine.Invoke(() => FirebaseEntityManager.GetInstance().LoadMinions(this));
-		Play.Do("wait 0.1");
-		Assert.True(minionsLoaded);
 		Assert.Equal("Attack: 11", Play.Screen("Attack"));
 		Assert.Equal("Life: 90", Play.Screen("Life"));
 	}
