@@ -25,6 +25,9 @@ static class Play {
 	/// signed in, the game's statics cleared, the engine emptied.
 	/// </summary>
 	public static void Fresh(string database = null, string user = "player-1") {
+		if (File != null) {
+			System.IO.File.Delete(File);
+		}
 		File = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".json");
 		if (database != null) {
 			System.IO.File.WriteAllText(File, database);
