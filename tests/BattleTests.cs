@@ -11,14 +11,6 @@ using Xunit;
 /// </summary>
 public class BattleTests {
 
-	/// <summary>A new game started once, the user's saved progress edited, then started on that database.</summary>
-	static void StartWith(Action<JToken> edit) {
-		Play.Start();
-		JObject db = JObject.Parse(Play.Saved());
-		edit(db["game"]["users"]["player-1"]);
-		Play.Start(db.ToString());
-	}
-
 	/// <summary>Quest 1 won with two stars, so quest 2 is the one to play.</summary>
 	static void Stage1Won(JToken user) {
 		user["results"] = JArray.Parse("[{'world':1,'stage':1,'stars':2,'completed':true}]");
@@ -55,7 +47,7 @@ public class BattleTests {
 
 	[Fact]
 	public void QuestsListInOrderWithStarsAndFightStartsTheBattle() {
-		StartWith(Stage1Won);
+		Play.StartWith(Stage1Won);
 		Play.Do("scene Levels");
 		string[] screen = Show();
 		Assert.Equal(new[] { "Title: The first battle", "Title: The border fort", "Title: The stone keep" }, screen.Where(l => l.StartsWith("Title")));
@@ -69,7 +61,7 @@ public class BattleTests {
 
 	[Fact]
 	public void BattleIsFoughtWonPaidSavedAndLeadsBackToTheHub() {
-		StartWith(u => {
+		Play.StartWith(u => {
 			Stage1Won(u);
 			// A soldier that beats any unit and a rock that kills a king.
 			u["player"]["updates"] = JArray.Parse("[{'type':2,'attack':100,'life':100,'defense':50}]");
@@ -100,7 +92,7 @@ public class BattleTests {
 
 	[Fact]
 	public void EnemyCannonFiresAtAnApproachingUnit() {
-		StartWith(Stage1Won);
+		Play.StartWith(Stage1Won);
 		Play.Do("scene Levels", "click Fight 2", "wait 2", "click SpawnSoldier");
 		for (int i = 0; i < 30 && !Engine.SceneObjects.Any(g => g.GetComponent<ProjectileCannon>() != null); i++) {
 			Play.Do("wait 0.5");
@@ -110,7 +102,7 @@ public class BattleTests {
 
 	[Fact]
 	public void PauseFreezesTheBattleResumeGoesOnQuitLeavesUnpaid() {
-		StartWith(Stage1Won);
+		Play.StartWith(Stage1Won);
 		Play.Do("scene Levels", "click Fight 2", "wait 1", "click Pause");
 		string time = Play.Screen("Time");
 		Assert.Contains("Title: Paused", Show());
@@ -126,7 +118,7 @@ public class BattleTests {
 
 	[Fact]
 	public void DrawnStrokesCastRockShieldAndFireballPayingMana() {
-		StartWith(u => {
+		Play.StartWith(u => {
 			Stage1Won(u);
 			u["player"]["spells"] = JArray.Parse("[0,1,2]");
 		});
@@ -178,7 +170,7 @@ public class BattleTests {
 
 	[Fact]
 	public void LostQuestPaysOnlyTheCollectedGoldAndCompletesNothing() {
-		StartWith(u => {
+		Play.StartWith(u => {
 			Stage1Won(u);
 			// A king of 20 life who cannot hurt anyone.
 			u["player"]["kingUpdate"]["life"] = -9;
@@ -222,7 +214,7 @@ public class BattleTests {
 
 	[Fact]
 	public void OldMenuShowsTheWorldRunsItsTutorialOnceAndSendsUnits() {
-		StartWith(u => u["current_world"] = 2);
+		Play.StartWith(u => u["current_world"] = 2);
 		Play.Do("scene Menu");
 		Assert.Equal(new[] { "Name: Player", "Gold: 500", "Text: Welcome to your kingdom!" }, new[] { Play.Screen("Name"), Play.Screen("Gold"), Play.Screen("Text") });
 		Assert.Equal("sky_night", Engine.SceneObjects.Single(g => g.name == "Sky").GetComponent<SpriteRenderer>().sprite.name);

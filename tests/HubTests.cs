@@ -11,16 +11,6 @@ using Xunit;
 /// </summary>
 public class HubTests {
 
-	/// <summary>
-	/// A new game started once, its saved progress edited (the user's node under game/users), then started on that database.
-	/// </summary>
-	static void StartWith(Action<JToken> edit) {
-		Play.Start();
-		JObject db = JObject.Parse(Play.Saved());
-		edit(db["game"]["users"]["player-1"]);
-		Play.Start(db.ToString());
-	}
-
 	static JToken Saved(string path) {
 		return JObject.Parse(Play.Saved()).SelectToken(path);
 	}
@@ -54,7 +44,7 @@ public class HubTests {
 
 	[Fact]
 	public void HubMenuShowsProgressAndOpensItsWindows() {
-		StartWith(g => { g["player"]["level"] = 2; g["player"]["gold"] = 700; g["player"]["exp"] = 25; });
+		Play.StartWith(g => { g["player"]["level"] = 2; g["player"]["gold"] = 700; g["player"]["exp"] = 25; });
 		string screen = Play.Do("show");
 		Assert.Contains("Name: Player\nGold: 700\nLevel: 2\nExp: 25\nMaxExp: 100", screen);
 		Assert.Contains("ExpBar: [#####...............] 0.25", screen);
@@ -103,7 +93,7 @@ public class HubTests {
 
 	[Fact]
 	public void WorldIsChosenAndDistanceBoughtUpToMax() {
-		StartWith(g => g["player"]["gold"] = 8000);
+		Play.StartWith(g => g["player"]["gold"] = 8000);
 		Play.Do("click OpenRightBar", "click Maps", "click World3");
 		Assert.Equal(3, (int)Saved("game.users.player-1.player.kingdom.world"));
 		Assert.Equal("DistanceCost: 500", Play.Screen("DistanceCost"));
@@ -139,7 +129,7 @@ public class HubTests {
 
 	[Fact]
 	public void MinionUpgradeRaisesAStatForGold() {
-		StartWith(g => { g["player"]["level"] = 3; g["player"]["gold"] = 1000; });
+		Play.StartWith(g => { g["player"]["level"] = 3; g["player"]["gold"] = 1000; });
 		Assert.Contains("no active button Rogue", Play.Do("click OpenRightBar", "click Minions", "click Rogue"));
 		Play.Do("click Archer");
 		Assert.Equal("Attack: 6", Play.Screen("Attack"));
@@ -153,10 +143,10 @@ public class HubTests {
 
 	[Fact]
 	public void UpgradeButtonsStopAtLevelAndKernelCap() {
-		StartWith(g => { g["player"]["level"] = 2; g["player"]["gold"] = 1000; });
+		Play.StartWith(g => { g["player"]["level"] = 2; g["player"]["gold"] = 1000; });
 		Play.Do("click OpenRightBar", "click Minions", "click Archer", "click AttackUp");
 		Assert.Contains("no active button AttackUp", Play.Do("click AttackUp"));
-		StartWith(g => { g["player"]["level"] = 5; g["player"]["gold"] = 1000; g["gameKernel"]["minions_max_level_update"] = 1; });
+		Play.StartWith(g => { g["player"]["level"] = 5; g["player"]["gold"] = 1000; g["gameKernel"]["minions_max_level_update"] = 1; });
 		Play.Do("click OpenRightBar", "click Minions", "click Archer", "click AttackUp");
 		Assert.Contains("no active button AttackUp", Play.Do("click AttackUp"));
 		// The hidden button's handler, called as a stale click would.
@@ -170,7 +160,7 @@ public class HubTests {
 
 	[Fact]
 	public void SpellBookListsUnlockedSpellsAndRaisesAStat() {
-		StartWith(g => { g["player"]["level"] = 3; g["player"]["gold"] = 1000; g["spellsUnlocked"] = new JArray(0, 1); });
+		Play.StartWith(g => { g["player"]["level"] = 3; g["player"]["gold"] = 1000; g["spellsUnlocked"] = new JArray(0, 1); });
 		string screen = Play.Do("click OpenRightBar", "click Spells", "show");
 		Assert.Contains("SpellLabel: Rock\nSpellLabel: Fireball\n", screen);
 		Assert.DoesNotContain("SpellLabel: Shield", screen);
@@ -184,7 +174,7 @@ public class HubTests {
 
 	[Fact]
 	public void LevelUpSpendsSkillPointsAndKingStatsShowThem() {
-		StartWith(g => g["player"]["level"] = 4);
+		Play.StartWith(g => g["player"]["level"] = 4);
 		Play.Do("click KingLifeUp", "click ManaRegenUp", "click ManaMaxUp");
 		Assert.Equal("KingLife: 220", Play.Screen("KingLife"));
 		Assert.Equal("ManaRegen: 6", Play.Screen("ManaRegen"));
@@ -197,7 +187,7 @@ public class HubTests {
 
 	[Fact]
 	public void SkillPointsRunOutAndTheWindowStaysClosed() {
-		StartWith(g => g["player"]["level"] = 3);
+		Play.StartWith(g => g["player"]["level"] = 3);
 		Play.Do("click KingLifeUp", "click Accept", "wait 0.1");
 		Assert.NotNull(Play.Screen("KingLife"));
 		Play.Do("click ManaMaxUp");

@@ -137,10 +137,7 @@ public class KingdomTests {
 	}
 
 	static void StartWith(Action<JObject> edit) {
-		Play.Start();
-		JObject save = JObject.Parse(Play.Saved());
-		edit((JObject)save["game"]["users"]["player-1"]["player"]["kingdom"]);
-		Play.Start(save.ToString());
+		Play.StartWith(user => edit((JObject)user["player"]["kingdom"]));
 	}
 
 	static JObject Item(JObject kingdom, string list, Enum type, int x, int y) {

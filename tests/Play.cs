@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Firebase.Database;
 using Host;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,14 @@ static class Play {
 	public static void Start(string database = null, string user = "player-1") {
 		Fresh(database, user);
 		Restart();
+	}
+
+	/// <summary>A new game started once, the user's saved progress edited, then started on that database.</summary>
+	public static void StartWith(Action<JToken> edit) {
+		Start();
+		JObject db = JObject.Parse(Saved());
+		edit(db["game"]["users"]["player-1"]);
+		Start(db.ToString());
 	}
 
 	/// <summary>Starts the program again on the same machine and database file.</summary>
