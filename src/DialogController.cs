@@ -21,7 +21,8 @@ public class DialogController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        dialogs = new List<Dialog>(Game.game.currentScenario.dialogs);
+        if (Game.game.currentScenario != null)
+            dialogs = new List<Dialog>(Game.game.currentScenario.dialogs);
         time = 0;
         playerDialogActive = false;
         CreateBubbleChat(player, DialogsDB.getRandomPlayerInit());

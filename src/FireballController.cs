@@ -55,6 +55,7 @@ public class FireballController : WeaponController
 
     void OnTriggerEnter2D(Collider2D other)
     {
+        if (delete) return;
         if (other.gameObject.layer.Equals(Layers.SHIELD))
         {
             if (other.gameObject.GetComponent<ShieldKingController>().isEnemyShield)

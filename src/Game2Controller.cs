@@ -283,14 +283,15 @@ public class Game2Controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// For FIREBALL isEnemy chooses the owning side. ROCK and SHIELD ignore it, and SHIELD always
-	/// reads the local player's spell and uses only target[0].
+	/// For FIREBALL and ROCK isEnemy chooses the owning side. SHIELD ignores it, always reads the
+	/// local player's spell and uses only target[0].
 	/// </summary>
 	public void SpellCast(Spell.TypeSpell spell,  List<Vector2> target, bool isEnemy) {
 		switch(spell){
 		case Spell.TypeSpell.ROCK:
 			GameObject projectile = Instantiate (Items.PROJECTILE) as GameObject;
 			projectile.GetComponent<RockController> ().SetTarget(target);
+			projectile.GetComponent<RockController> ().isEnemy = isEnemy;
 			break;
 		case Spell.TypeSpell.FIREBALL:
 			GameObject fireball = Instantiate(Spells.fireball) as GameObject;

@@ -137,8 +137,25 @@ public class BattleTests {
 		Play.Do("click CastFireball", "press 131 6", "move 133.5 0", "release", "wait 0.1");
 		Assert.InRange(mana - Bar("StatusManaBar"), 0.13f, 0.15f);
 		Play.Do("wait 1");
-		// The blast reaches both guardians of the enemy's kingdom.
-		Assert.Equal(2, Units(e => e.isGuarding && e.Entity.life < e.Entity.maxLife && (e.Entity.type == Entity.Type.SOLDIER || e.Entity.type == Entity.Type.ARCHER)).Length);
+		// The blast reaches both guardians of the enemy's kingdom, once: at most the fireball's 40 each.
+		GameObject[] hit = Units(e => e.isGuarding && e.Entity.life < e.Entity.maxLife && (e.Entity.type == Entity.Type.SOLDIER || e.Entity.type == Entity.Type.ARCHER));
+		Assert.Equal(2, hit.Length);
+		Assert.All(hit, g => Assert.True(g.GetComponent<EntityController>().Entity.maxLife - g.GetComponent<EntityController>().Entity.life <= 40));
+	}
+
+	[Fact]
+	public void FoundBattleOpensWithABubbleAndARockFromTheRightHurtsTheEnemyKing() {
+		// A rival who never summons; FindGame until the local player stands on the right.
+		StartAgainstRival(u => u["player"]["mana_regeneration_base"] = 0);
+		for (int i = 0; i < 30 && !Game.game.skirmish.playerOnRight; i++) {
+			Play.Do("click CloseDetail", "click FindGame", "wait 0.1");
+		}
+		Assert.DoesNotContain("Exception", Play.Do("click Fight", "wait 0.5"));
+		Assert.NotNull(Play.Screen("Text"));
+		// The view dragged over to the enemy king (x 94), a rock drawn down onto him.
+		Play.Do("wait 5", "press 100 5", "move 143 5", "release", "click SpellRock", "press 95 12", "move 95 8", "move 95 4", "release", "wait 1");
+		Assert.Equal("Life: 200", Play.Screen("Life"));
+		Assert.True(Bar("EnemyHealthBar") < 1, "the rock hits the enemy king");
 	}
 
 	[Fact]
@@ -239,8 +256,9 @@ public class BattleTests {
 		StartAgainstRival(u => { });
 		Play.Do("scene Scenario");
 		Assert.Equal(3, Show().Count(l => l == "SelectMinion: [x]"));
-		Play.Do("click SelectMinion 2", "click Next", "click Previous", "click Next", "click SelectSpell 2", "click Start", "wait 4");
+		Assert.DoesNotContain("Exception", Play.Do("click SelectMinion 2", "click Next", "click Previous", "click Next", "click SelectSpell 2", "click Start", "wait 4"));
 		Assert.Equal("[Kingdom]", Show()[0]);
+		Assert.NotNull(Play.Screen("Text"));
 		Assert.Equal("", Play.Do("click SpawnSoldier", "click SpawnKnight", "click SpellRock", "click SpellShield").Trim());
 		Assert.Equal("no active button SpawnArcher\nno active button SpellFireball", Play.Do("click SpawnArcher", "click SpellFireball"));
 	}
