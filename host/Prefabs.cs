@@ -26,8 +26,6 @@ namespace Host {
 				Prefab("Prefab/" + path).AddComponent<SpriteRenderer>().sprite = Art("Texture/" + path);
 			}
 			Block("wood/block9", 1);
-			Block("wood/block10", 1);
-			Block("wood/block11", 2);
 			Block("wood/block12", 2);
 			Block("wood/block13", 3);
 			Block("stone/stone1", 1);

@@ -25,7 +25,7 @@ public abstract class MeleeController : EntityController
 
     public override void Attack()
     {
-        if (!isAttacking && !stop_attacking && weapon != null)
+        if (!isAttacking && !stop_attacking)
             StartCoroutine(UseWeapon());
     }
 
@@ -51,5 +51,20 @@ public abstract class MeleeController : EntityController
     public override IEnumerator Defend()
     {
         return IncreaseArmor(2);
+    }
+
+    protected override bool IsAttackAnimation()
+    {
+        return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
+    }
+
+    public override void Idle()
+    {
+        GetComponent<Animator>().SetFloat("Speed", 0);
+    }
+
+    public override IEnumerator Skill()
+    {
+        yield return null;
     }
 }

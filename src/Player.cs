@@ -22,9 +22,6 @@ public class Player {
 	public List<Entity.Type> minions;
 	public List<Spell.TypeSpell> spells;
 
-	public Player() {
-	}
-
 	public Player(string name) {
 		this.name = name;
 	}

@@ -52,4 +52,19 @@ public abstract class RangeController : EntityController
     {
         return IncreaseArmor(2);
     }
+
+    protected override bool IsAttackAnimation()
+    {
+        return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
+    }
+
+    public override void Idle()
+    {
+        GetComponent<Animator>().SetFloat("Speed", 0);
+    }
+
+    public override IEnumerator Skill()
+    {
+        yield return null;
+    }
 }

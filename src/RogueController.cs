@@ -1,6 +1,3 @@
-using System.Collections;
-using UnityEngine;
-
 public class RogueController : MeleeController
 {
     protected override void Init()
@@ -8,20 +5,5 @@ public class RogueController : MeleeController
         base.Init();
         if (entity == null)
             entity = new Rogue();
-    }
-
-    protected override bool IsAttackAnimation()
-    {
-        return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
-    }
-
-    public override void Idle()
-    {
-        GetComponent<Animator>().SetFloat("Speed", 0);
-    }
-
-    public override IEnumerator Skill()
-    {
-        yield return null;
     }
 }

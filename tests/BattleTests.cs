@@ -16,19 +16,6 @@ public class BattleTests {
 		user["results"] = JArray.Parse("[{'world':1,'stage':1,'stars':2,'completed':true}]");
 	}
 
-	/// <summary>Another user's saved game (edited) in the database; the hub's FindGame finds them.</summary>
-	static void StartAgainstRival(Action<JToken> edit) {
-		Play.Start(null, "rival");
-		JObject db = JObject.Parse(Play.Saved());
-		edit(db["game"]["users"]["rival"]);
-		Play.Start(db.ToString());
-		Play.Do("click FindGame", "wait 0.5");
-	}
-
-	static JToken Saved(string path) {
-		return JObject.Parse(Play.Saved()).SelectToken("game.users.player-1." + path);
-	}
-
 	static string[] Show() {
 		return Play.Do("show").Split('\n');
 	}
@@ -81,9 +68,9 @@ public class BattleTests {
 		Assert.StartsWith("TimeLeft: 4:", Play.Screen("TimeLeft"));
 		int gold = int.Parse(Play.Screen("GoldWon").Substring(9));
 		Assert.True(gold > 100, "reward and bounty");
-		Assert.Equal(500 + gold, (int)Saved("player.gold"));
-		Assert.Equal(3, (int)Saved("results[?(@.stage == 2)].stars"));
-		Assert.True((bool)Saved("results[?(@.stage == 2)].completed"));
+		Assert.Equal(500 + gold, (int)Play.Saved("player.gold"));
+		Assert.Equal(3, (int)Play.Saved("results[?(@.stage == 2)].stars"));
+		Assert.True((bool)Play.Saved("results[?(@.stage == 2)].completed"));
 		Play.Do("click Continue");
 		Assert.Equal("[KingdomBuild]", Show()[0]);
 		Assert.Equal("Gold: " + (500 + gold), Play.Screen("Gold"));
@@ -146,7 +133,7 @@ public class BattleTests {
 	[Fact]
 	public void FoundBattleOpensWithABubbleAndARockFromTheRightHurtsTheEnemyKing() {
 		// A rival who never summons; FindGame until the local player stands on the right.
-		StartAgainstRival(u => u["player"]["mana_regeneration_base"] = 0);
+		Play.StartAgainstRival(u => u["player"]["mana_regeneration_base"] = 0);
 		for (int i = 0; i < 30 && !Game.game.skirmish.playerOnRight; i++) {
 			Play.Do("click CloseDetail", "click FindGame", "wait 0.1");
 		}
@@ -161,7 +148,7 @@ public class BattleTests {
 	[Fact]
 	public void AiWithNothingChargedSummonsEveryMinionTypeUpToTheLast() {
 		// A rival with soldiers and archers (last), no spells and mana to summon every few frames.
-		StartAgainstRival(u => {
+		Play.StartAgainstRival(u => {
 			u["minionsUnlocked"] = JArray.Parse("[2,1]");
 			u["player"]["spells"] = new JArray();
 			u["player"]["mana_regeneration_base"] = 100;
@@ -175,7 +162,7 @@ public class BattleTests {
 	[Fact]
 	public void GameOverShowsTheTimeLeftFlooredAndNeverBelowZero() {
 		// A rival without mana regeneration never summons: the battle runs to the timeout.
-		StartAgainstRival(u => u["player"]["mana_regeneration_base"] = 0);
+		Play.StartAgainstRival(u => u["player"]["mana_regeneration_base"] = 0);
 		Play.Do("click Fight", "wait 301");
 		Assert.Equal("Result: Defeat", Play.Screen("Result"));
 		Assert.Equal("TimeLeft: 0:00", Play.Screen("TimeLeft"));
@@ -202,9 +189,9 @@ public class BattleTests {
 		Assert.Contains("ExpWon: 0", screen);
 		Assert.DoesNotContain(screen, l => l.StartsWith("Star"));
 		int gold = int.Parse(Play.Screen("GoldWon").Substring(9));
-		Assert.Equal(500 + gold, (int)Saved("player.gold"));
-		Assert.Equal(0, (int)Saved("player.exp"));
-		Assert.Null(Saved("results[?(@.stage == 2)]"));
+		Assert.Equal(500 + gold, (int)Play.Saved("player.gold"));
+		Assert.Equal(0, (int)Play.Saved("player.exp"));
+		Assert.Null(Play.Saved("results[?(@.stage == 2)]"));
 	}
 
 	[Fact]
@@ -241,7 +228,7 @@ public class BattleTests {
 		Assert.Single(Units(e => true));
 		Play.Do("wait 19");
 		Assert.Null(Play.Screen("Text"));
-		Assert.True((bool)Saved("player.isTutorial"));
+		Assert.True((bool)Play.Saved("player.isTutorial"));
 		Play.Do("click Quests");
 		Assert.Equal("Title: Quests", Play.Screen("Title"));
 		Play.Do("click CloseQuest");
@@ -253,7 +240,7 @@ public class BattleTests {
 
 	[Fact]
 	public void ScenarioChoiceBecomesTheBattlesButtons() {
-		StartAgainstRival(u => { });
+		Play.StartAgainstRival(u => { });
 		Play.Do("scene Scenario");
 		Assert.Equal(3, Show().Count(l => l == "SelectMinion: [x]"));
 		Assert.DoesNotContain("Exception", Play.Do("click SelectMinion 2", "click Next", "click Previous", "click Next", "click SelectSpell 2", "click Start", "wait 4"));

@@ -11,15 +11,11 @@ using Xunit;
 /// </summary>
 public class HubTests {
 
-	static JToken Saved(string path) {
-		return JObject.Parse(Play.Saved()).SelectToken(path);
-	}
-
 	[Fact]
 	public void StartSavesANewGameAndTheNextStartLoadsIt() {
 		Play.Start();
-		Assert.Equal("player-1", (string)Saved("game.users.player-1.userIdGooglePlay"));
-		Assert.Equal(500, (int)Saved("game.players.player-1.gold"));
+		Assert.Equal("player-1", (string)Play.Saved("userIdGooglePlay"));
+		Assert.Equal(500, (int)JObject.Parse(Play.Saved()).SelectToken("game.players.player-1.gold"));
 		Play.Do("click OpenRightBar", "click Shop", "click BuyArcher");
 		Play.Restart();
 		Assert.Equal("Gold: 400", Play.Screen("Gold"));
@@ -59,48 +55,31 @@ public class HubTests {
 		Assert.True(Engine.QuitRequested);
 	}
 
-	/// <summary>
-	/// A database holding a rival's progress: the rival started once (level and name edited), then the local user starts on it.
-	/// </summary>
-	static void StartAgainstRival() {
-		Play.Start(null, "rival");
-		JObject db = JObject.Parse(Play.Saved());
-		db["game"]["users"]["rival"]["player"]["level"] = 3;
-		db["game"]["users"]["rival"]["player"]["name"] = "Rival";
-		Play.Start(db.ToString());
-	}
-
 	[Fact]
 	public void FindGameShowsTheOpponentAndFightGoesToBattle() {
-		StartAgainstRival();
-		Play.Do("click FindGame", "wait 0.1");
+		Play.StartAgainstRival(u => { u["player"]["level"] = 3; u["player"]["name"] = "Rival"; });
 		Assert.Equal("DetailLevel: 3", Play.Screen("DetailLevel"));
 		Assert.Equal("DetailName: Rival", Play.Screen("DetailName"));
 		Assert.Equal("DetailGold: 150", Play.Screen("DetailGold"));
+		// The local user is left out: every pick is the rival.
+		for (int i = 0; i < 8; i++) {
+			Play.Do("click CloseDetail", "click FindGame", "wait 0.1");
+			Assert.Equal("DetailName: Rival", Play.Screen("DetailName"));
+		}
 		Play.Do("click Fight", "wait 0.1");
 		Assert.Equal("Kingdom", Engine.ActiveScene);
-	}
-
-	[Fact]
-	public void FindGameLeavesTheLocalUserOut() {
-		StartAgainstRival();
-		for (int i = 0; i < 8; i++) {
-			Play.Do("click FindGame", "wait 0.1");
-			Assert.Equal("DetailName: Rival", Play.Screen("DetailName"));
-			Play.Do("click CloseDetail");
-		}
 	}
 
 	[Fact]
 	public void WorldIsChosenAndDistanceBoughtUpToMax() {
 		Play.StartWith(g => g["player"]["gold"] = 8000);
 		Play.Do("click OpenRightBar", "click Maps", "click World3");
-		Assert.Equal(3, (int)Saved("game.users.player-1.player.kingdom.world"));
+		Assert.Equal(3, (int)Play.Saved("player.kingdom.world"));
 		Assert.Equal("DistanceCost: 500", Play.Screen("DistanceCost"));
 		Play.Do("click BuyDistance", "click BuyDistance", "click BuyDistance", "click BuyDistance", "click BuyDistance", "click BuyDistance");
 		Assert.Equal("DistanceCost: Max", Play.Screen("DistanceCost"));
 		Assert.Equal("Gold: 500", Play.Screen("Gold"));
-		Assert.Equal(5, (int)Saved("game.users.player-1.player.kingdom.distance"));
+		Assert.Equal(5, (int)Play.Saved("player.kingdom.distance"));
 	}
 
 	[Fact]
@@ -111,8 +90,8 @@ public class HubTests {
 		Assert.Equal("Block12Left: x4", Play.Screen("Block12Left"));
 		Assert.Equal("CannonLeft: x0", Play.Screen("CannonLeft"));
 		Assert.Equal("Gold: 80", Play.Screen("Gold"));
-		Assert.Equal(80, (int)Saved("game.users.player-1.player.gold"));
-		Assert.Equal(3, Saved("game.users.player-1.player.kingdom.traps").Count());
+		Assert.Equal(80, (int)Play.Saved("player.gold"));
+		Assert.Equal(3, Play.Saved("player.kingdom.traps").Count());
 	}
 
 	[Fact]
@@ -124,7 +103,7 @@ public class HubTests {
 		Play.Do("click BuyKnight", "click BuyKnight", "click BuyKnight");
 		Assert.Equal("KnightLeft: x1", Play.Screen("KnightLeft"));
 		Assert.Equal("Gold: 0", Play.Screen("Gold"));
-		Assert.Equal(3, Saved("game.users.player-1.player.kingdom.guardians").Count(t => (int)t["minion"] == (int)Entity.Type.SOLDIER));
+		Assert.Equal(3, Play.Saved("player.kingdom.guardians").Count(t => (int)t["minion"] == (int)Entity.Type.SOLDIER));
 	}
 
 	[Fact]
@@ -138,7 +117,7 @@ public class HubTests {
 		Assert.Equal("Attack: 8", Play.Screen("Attack"));
 		Assert.Equal("MinionCost: 100", Play.Screen("MinionCost"));
 		Assert.Equal("Gold: 950", Play.Screen("Gold"));
-		Assert.Equal(1, (int)Saved("game.users.player-1.player.updates[0].attack"));
+		Assert.Equal(1, (int)Play.Saved("player.updates[0].attack"));
 	}
 
 	[Fact]
@@ -182,7 +161,7 @@ public class HubTests {
 		Play.Do("click Accept", "click OpenRightBar", "click KingStats");
 		Assert.Equal("KingStatLife: 220", Play.Screen("KingStatLife"));
 		Assert.Equal("KingStatManaRegen: 6", Play.Screen("KingStatManaRegen"));
-		Assert.Equal(1, (int)Saved("game.users.player-1.player.manaUpdate"));
+		Assert.Equal(1, (int)Play.Saved("player.manaUpdate"));
 	}
 
 	[Fact]
@@ -195,6 +174,6 @@ public class HubTests {
 		Assert.Contains("ManaRegenUp is not interactable", Play.Do("click ManaRegenUp"));
 		Play.Do("click Accept", "wait 0.1");
 		Assert.Null(Play.Screen("KingLife"));
-		Assert.Equal(2, (int)Saved("game.users.player-1.player.kingUpdate.life") + (int)Saved("game.users.player-1.player.manaUpdate"));
+		Assert.Equal(2, (int)Play.Saved("player.kingUpdate.life") + (int)Play.Saved("player.manaUpdate"));
 	}
 }

@@ -33,9 +33,9 @@ public class KingdomTests {
 		Play.Do("press 101 0.5", "release", "wait 4");
 		int gold = int.Parse(Play.Screen("Gold").Substring(6));
 		Assert.True(gold > 500);
-		Assert.Equal(gold, (int)JObject.Parse(Play.Saved()).SelectToken("game.users.player-1.player.gold"));
+		Assert.Equal(gold, (int)Play.Saved("player.gold"));
 		Assert.StartsWith("Hour: 0:5", Play.Screen("Hour"));
-		Assert.True((long)Kingdom()["traps"].First(t => (bool)t["isBuild"])["date"] > 1);
+		Assert.True((long)Play.Saved("player.kingdom.traps").First(t => (bool)t["isBuild"])["date"] > 1);
 	}
 
 	[Fact]
@@ -146,17 +146,13 @@ public class KingdomTests {
 		return item;
 	}
 
-	static JObject Kingdom() {
-		return (JObject)JObject.Parse(Play.Saved())["game"]["users"]["player-1"]["player"]["kingdom"];
-	}
-
 	static string Built(string list) {
 		Type type = list == "blocks" ? typeof(Block.Type) : list == "traps" ? typeof(Trap.TrapType) : typeof(Entity.Type);
-		return string.Join(";", Kingdom()[list].Where(i => (bool)i["isBuild"]).Select(i => Enum.GetName(type, (int)(i["type"] ?? i["minion"])) + " " + i["x"] + "," + i["y"]));
+		return string.Join(";", Play.Saved("player.kingdom." + list).Where(i => (bool)i["isBuild"]).Select(i => Enum.GetName(type, (int)(i["type"] ?? i["minion"])) + " " + i["x"] + "," + i["y"]));
 	}
 
 	static string Rotated() {
-		return string.Join(",", Kingdom()["blocks"].Where(b => (bool)b["isBuild"]).Select(b => (bool)b["isRotated"]));
+		return string.Join(",", Play.Saved("player.kingdom.blocks").Where(b => (bool)b["isBuild"]).Select(b => (bool)b["isRotated"]));
 	}
 
 	static string[] Place(string cell, int button) {

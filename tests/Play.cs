@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Firebase.Database;
 using Host;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -35,7 +34,6 @@ static class Play {
 		}
 		Environment.SetEnvironmentVariable("GAME_DATABASE_FILE", File);
 		Environment.SetEnvironmentVariable("GAME_USER_ID", user);
-		FirebaseDatabase.Reset();
 		typeof(FirebaseUsersManager).GetField("_instance", Static).SetValue(null, null);
 		((List<Entity>)typeof(LoadManager).GetField("entity", Static).GetValue(null)).Clear();
 		typeof(QuestController).GetField("scenarioLoaded", Static).SetValue(null, null);
@@ -57,9 +55,20 @@ static class Play {
 		Start(db.ToString());
 	}
 
+	/// <summary>
+	/// Another user's saved game (edited) in the database, the local user started on it, and the
+	/// hub's FindGame pressed: the rival is the opponent found.
+	/// </summary>
+	public static void StartAgainstRival(Action<JToken> edit) {
+		Start(null, "rival");
+		JObject db = JObject.Parse(Saved());
+		edit(db["game"]["users"]["rival"]);
+		Start(db.ToString());
+		Do("click FindGame", "wait 0.5");
+	}
+
 	/// <summary>Starts the program again on the same machine and database file.</summary>
 	public static void Restart() {
-		FirebaseDatabase.Reset();
 		typeof(FirebaseUsersManager).GetField("_instance", Static).SetValue(null, null);
 		Game.game = null;
 		Commands.Boot();
@@ -80,5 +89,10 @@ static class Play {
 
 	public static string Saved() {
 		return System.IO.File.ReadAllText(File);
+	}
+
+	/// <summary>A value of the signed-in user's saved game, e.g. Saved("player.gold").</summary>
+	public static JToken Saved(string path) {
+		return JObject.Parse(Saved()).SelectToken("game.users.player-1." + path);
 	}
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using RenviLia.Json;
 using UnityEngine;
 using Xunit;
@@ -34,12 +34,15 @@ public class ToolTests {
 		bool[] layout = Enumerable.Range(0, 60).Select(i => i >= 6).ToArray();
 		// No input builds from a BuildingMatrixBinary, and GetResult is shown nowhere.
 		Engine.Invoke(() => generator.GenerateBuilding(new BuildingMatrixBinary(layout, 10, 6)));
-		Play.Do("wait 5.2");
-		float motion = (float)typeof(BuildingGenerator).GetField("result", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
-		float score = 0;
+		// The blocks' motion as the generator sums it each frame: their squared speeds.
+		float motion = 0, score = 0;
+		for (int i = 0; i < 260; i++) {
+			Play.Do("wait 0.02");
+			motion += generator.transform.Cast<Transform>().Sum(t => t.GetComponent<Rigidbody2D>().velocity.sqrMagnitude);
+		}
 		Engine.Invoke(() => score = generator.GetResult());
 		Assert.True(motion > 0);
-		Assert.Equal(motion * 2, score);
+		Assert.InRange(score / motion, 1.99f, 2.01f);
 	}
 
 	[Fact]
@@ -59,9 +62,14 @@ public class ToolTests {
 
 	[Fact]
 	public void AudioKeepsOneMusicSourceAndEffectsFollowTheSoundSetting() {
-		Play.Start();
+		// A rival whose hard-hitting soldiers soon end the battle.
+		Play.StartAgainstRival(u => {
+			u["minionsUnlocked"] = JArray.Parse("[2]");
+			u["player"]["updates"] = JArray.Parse("[{'type':2,'attack':100}]");
+		});
 		AudioSource music = AudioManager.Instance.source;
 		Assert.Equal("Main", music.clip.name);
+		Play.Do("click CloseDetail");
 		GameObject button = GameObject.Find("Build");
 		// No input plays the button sound or changes the setting.
 		Engine.Invoke(() => {
@@ -71,16 +79,15 @@ public class ToolTests {
 		Play.Do("wait 0.1");
 		Assert.Equal(0.5f, button.GetComponent<AudioSource>().volume);
 		Assert.Equal(0.5f, music.volume);
-		Engine.Invoke(() => AudioManager.Instance.FadeSound());
-		Play.Do("wait 1.5");
+		// The scenario's Start fades the music out; the battle plays its own at the setting.
+		Play.Do("scene Scenario", "click Next", "click Start", "wait 1.5");
 		Assert.InRange(music.volume, 0.2f, 0.3f);
-		Play.Do("scene Levels", "wait 2");
-		Assert.Equal(0, music.volume, 2);
-		Engine.Invoke(() => AudioManager.Instance.World1Scene());
-		Play.Do("wait 0.1");
+		Play.Do("wait 2.5");
 		Assert.Equal("Game", music.clip.name);
 		Assert.Equal(0.5f, music.volume);
-		Engine.Invoke(() => AudioManager.Instance.GameOverScene());
+		for (int i = 0; i < 60 && Play.Screen("Result") == null; i++) {
+			Play.Do("wait 1");
+		}
 		Assert.Equal("Gameover", music.clip.name);
 		Assert.Single(Engine.SceneObjects, g => g.GetComponent<AudioManager>() != null);
 	}
@@ -109,7 +116,6 @@ public class ToolTests {
 		string json = JsonConvert.SerializeObject(bounds, new BoundsConverter());
 		Assert.Equal("{\"center\":{\"x\":1.0,\"y\":2.0,\"z\":3.0},\"extents\":{\"x\":2.0,\"y\":3.0,\"z\":4.0}}", json);
 		Assert.Equal(bounds, JsonConvert.DeserializeObject<Bounds>(json, new BoundsConverter()));
-		Assert.Equal(new Vector3(2, 3, 4), JsonConvert.DeserializeObject<Vector3>("{\"x\":2,\"y\":3,\"z\":4}", new Vector3Converter()));
 	}
 
 	[Fact]

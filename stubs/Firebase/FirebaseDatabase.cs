@@ -18,18 +18,13 @@ namespace Firebase.Database
         private static JObject tree;
         private static string file;
 
-        // Host/tests: forget the loaded tree, so the next use re-reads GAME_DATABASE_FILE.
-        public static void Reset()
-        {
-            tree = null;
-            file = null;
-        }
-
+        // Read at first use, and again when GAME_DATABASE_FILE names another file.
         internal static JObject Tree()
         {
-            if (tree == null)
+            string name = Environment.GetEnvironmentVariable("GAME_DATABASE_FILE");
+            if (tree == null || name != file)
             {
-                file = Environment.GetEnvironmentVariable("GAME_DATABASE_FILE");
+                file = name;
                 tree = (file != null && File.Exists(file) ? Parse(File.ReadAllText(file)) as JObject : null) ?? new JObject();
             }
             return tree;

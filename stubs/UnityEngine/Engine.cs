@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal const float FrameTime = 0.02f;
         public const int ScreenWidth = 1280, ScreenHeight = 720;
-        public static bool PointerOverUI, QuitRequested;
+        public static bool QuitRequested;
         public static Action<string> Log = Console.WriteLine;
         public static List<string> GuiLabels { get; } = new List<string>();
         public static string ActiveScene { get; private set; } = "";
@@ -152,7 +152,7 @@ namespace UnityEngine
             time = 0;
             timeScale = 1;
             mouse = Vector3.zero;
-            held = down = up = PointerOverUI = QuitRequested = false;
+            held = down = up = QuitRequested = false;
             keys.Clear();
             scroll = 0;
             guiClick = null;

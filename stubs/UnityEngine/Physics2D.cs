@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Rigidbody2D : Component
     {
-        public float gravityScale { get; set; } = 1;
         internal Vector2 impact;
 
         public Vector2 velocity { get; set; }
@@ -86,7 +85,7 @@ namespace UnityEngine
     {
         const float E = 1e-3f;
         static Vector2 gravity = new Vector2(0, -9.81f);
-        static HashSet<(int, int)> ignored = new HashSet<(int, int)>(), contacts = new HashSet<(int, int)>(), layers = new HashSet<(int, int)>();
+        static HashSet<(int, int)> contacts = new HashSet<(int, int)>(), layers = new HashSet<(int, int)>();
 
         static (int, int) Key(Object a, Object b) => a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 
@@ -94,17 +93,13 @@ namespace UnityEngine
             Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         // Only a private method that nothing calls uses it: no effect.
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore)
-        {
-            if (ignore) ignored.Add(Key(a, b));
-            else ignored.Remove(Key(a, b));
-        }
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore) { }
 
         // The project's layer collision matrix; the host sets it as the project settings would.
         public static void IgnoreLayerCollision(int a, int b) { layers.Add((Math.Min(a, b), Math.Max(a, b))); }
 
         static bool Ignored(Collider2D a, Collider2D b) =>
-            ignored.Contains(Key(a, b)) || layers.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));
+            layers.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));
 
         // Only the zero-length cast is used: the collider under the point, a solid one first.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
@@ -130,7 +125,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            ignored.Clear();
             contacts.Clear();
         }
 
@@ -211,7 +205,7 @@ namespace UnityEngine
             else
             {
                 float dt = Time.deltaTime;
-                if (!rb.isKinematic) rb.velocity += gravity * rb.gravityScale * dt;
+                if (!rb.isKinematic) rb.velocity += gravity * dt;
                 rb.impact = rb.velocity;
                 var solid = mine.Where(i => !cols[i].isTrigger).ToList();
                 var before = solid.Select(i => box[i].min.y).ToList();

@@ -64,7 +64,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; } = new EventSystem();
 
-        public bool IsPointerOverGameObject() => Engine.PointerOverUI;
+        public bool IsPointerOverGameObject() => false;
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
     }
 

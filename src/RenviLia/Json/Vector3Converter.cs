@@ -7,6 +7,11 @@ namespace RenviLia.Json
 {
     public class Vector3Converter : JsonConverter
     {
+        /// <summary>
+        /// Write-only: with CanRead false, Json.NET reads Vector3 through its default handling.
+        /// </summary>
+        public override bool CanRead => false;
+
         public override bool CanConvert(Type objectType)
         {
             return typeof(Vector3) == objectType;
@@ -14,9 +19,7 @@ namespace RenviLia.Json
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // Reads back the x, y and z that WriteJson writes.
-            var jo = JObject.Load(reader);
-            return new Vector3((float)jo["x"], (float)jo["y"], (float)jo["z"]);
+            throw new InvalidOperationException("Unnecessary because CanRead is false.");
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
