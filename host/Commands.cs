@@ -30,16 +30,20 @@ namespace Host {
 
 		/// <summary>
 		/// The project settings' layer collision matrix: a detector sees only units and buildings,
-		/// weapons meet neither each other nor the dead.
+		/// weapons meet neither each other nor the dead, a coin meets neither another coin nor the
+		/// chest or body that dropped it.
 		/// </summary>
 		static void LayerMatrix() {
 			foreach (string detector in new[] { "PlayerDetector", "EnemyDetector" }) {
-				foreach (string other in new[] { "Default", "Weapon", "Died", "Ground", "PlayerDetector", "EnemyDetector", "BuildingDestroyed", "Projectile", "Shield" }) {
+				foreach (string other in new[] { "Default", "Weapon", "Died", "Ground", "PlayerDetector", "EnemyDetector", "BuildingDestroyed", "Projectile", "Shield", "Gold" }) {
 					Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(detector), LayerMask.NameToLayer(other));
 				}
 			}
 			Physics2D.IgnoreLayerCollision(Layers.WEAPON, Layers.WEAPON);
 			Physics2D.IgnoreLayerCollision(Layers.WEAPON, Layers.DIED);
+			foreach (string other in new[] { "Gold", "PlayerBuilding", "EnemyBuilding", "Died" }) {
+				Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Gold"), LayerMask.NameToLayer(other));
+			}
 		}
 
 		public static string Run(string line) {

@@ -60,11 +60,13 @@ namespace Host {
 			Trigger(arrow.AddComponent<BoxCollider2D>()).size = new Vector2(0.8f, 0.2f);
 			arrow.AddComponent<ProjectileArrow>();
 
-			// The coin's solid box lands it and meets what it touches; its smaller trigger inside
-			// meets the units that walk into it.
+			// The coin's solid box lands it and meets the ground or a block; its smaller trigger
+			// inside meets the units that walk into it. On the Gold layer it meets neither another
+			// coin nor the chest or unit that dropped it (LayerMatrix).
 			GameObject gold = Prefab("Prefab/Objects/Gold");
 			gold.AddComponent<SpriteRenderer>().sprite = Art("Texture/Objects/coin");
 			GameObject coin = Make.Obj("Coin", gold.transform, 0, 0.25f);
+			gold.layer = coin.layer = LayerMask.NameToLayer("Gold");
 			coin.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
 			Trigger(coin.AddComponent<BoxCollider2D>()).size = new Vector2(0.3f, 0.3f);
 			AudioSource coinAudio = coin.AddComponent<AudioSource>();

@@ -33,10 +33,7 @@ namespace Host {
 		/// block, trap and minion that asks BuildController to make a new one to drag.
 		/// </summary>
 		public static void CreationMode() {
-			Camera camera = Scenes.MainCamera(0, 0, 8, false);
-			Transform background = Make.Obj("Background", camera.transform).transform;
-			Make.Add<SpriteRenderer>("Filter", background).sprite = Resources.Load<Sprite>("Texture/UI/filter");
-			camera.gameObject.AddComponent<CameraScript>().freeCamera = true;
+			Scenes.MainCamera(97, 8, 10, true);
 			SpriteRenderer sky = Make.Add<SpriteRenderer>("Sky");
 			PlayerKingdomController king = Prefabs.Unit<PlayerKingdomController>(Make.Obj("King"), "Player");
 			GenerateMap map = Scenes.Map(sky, king.gameObject);

@@ -31,9 +31,9 @@ public class KingdomTests {
 		StartWith(k => Item(k, "traps", Trap.TrapType.CHEST, 101, 0)["date"] = 1);
 		Assert.Null(Play.Screen("Hour"));
 		Play.Do("press 101 0.5", "release", "wait 4");
-		int gold = int.Parse(Play.Screen("Gold").Substring(6));
-		Assert.True(gold > 500);
-		Assert.Equal(gold, (int)Play.Saved("player.gold"));
+		// The chest holds 10 coins of 1.
+		Assert.Equal("Gold: 510", Play.Screen("Gold"));
+		Assert.Equal(510, (int)Play.Saved("player.gold"));
 		Assert.StartsWith("Hour: 0:5", Play.Screen("Hour"));
 		Assert.True((long)Play.Saved("player.kingdom.traps").First(t => (bool)t["isBuild"])["date"] > 1);
 	}
@@ -83,6 +83,10 @@ public class KingdomTests {
 	public void CreationModePaletteBlockIsPlacedAndApplied() {
 		Play.Start();
 		Play.Do("scene CreationMode", "click Build", "wait 1", "press 85 0", "click New block9", "wait 0.2", "release", "click Apply");
+		Assert.Equal("block9 85,0", Built("blocks"));
+		// A kind the save holds none of: Apply throws; as on the engine, the error is logged and the game goes on.
+		string log = Play.Do("click Build", "wait 1", "press 87 0", "click New block12", "wait 0.2", "release", "click Apply", "click Cancel", "wait 1");
+		Assert.Contains("KeyNotFoundException", log);
 		Assert.Equal("block9 85,0", Built("blocks"));
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -47,9 +48,18 @@ public class ToolTests {
 
 	[Fact]
 	public void TextsComeFromTheSystemLanguageAndGuiButtonsSwitchIt() {
-		Play.Start();
-		Play.Do("click OpenRightBar", "click Minions", "click Archer");
-		Assert.Equal("MinionName: Archer", Play.Screen("MinionName"));
+		// The machine's language: Spanish for es, English for anything else.
+		CultureInfo machine = CultureInfo.CurrentUICulture;
+		try {
+			foreach ((string culture, string archer) in new[] { ("en-US", "Archer"), ("fr-FR", "Archer"), ("es-ES", "Arquero") }) {
+				CultureInfo.CurrentUICulture = new CultureInfo(culture);
+				Play.Start();
+				Play.Do("click OpenRightBar", "click Minions", "click Archer");
+				Assert.Equal("MinionName: " + archer, Play.Screen("MinionName"));
+			}
+		} finally {
+			CultureInfo.CurrentUICulture = machine;
+		}
 		Play.Do("scene GUITest");
 		Assert.Equal("label: Hola", Play.Screen("label"));
 		Play.Do("press 56 680", "wait 0.02");

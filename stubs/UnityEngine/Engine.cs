@@ -75,9 +75,11 @@ namespace UnityEngine
             for (int n = (int)Math.Ceiling(seconds / FrameTime - 1e-4); n > 0; n--) Frame();
         }
 
+        // As the engine's event system does, a handler's exception is logged and the frame goes on.
         public static void Invoke(Action action)
         {
-            OnMain(action);
+            try { OnMain(action); }
+            catch (Exception e) { Log(e.ToString()); }
             loop.Drain();
         }
 

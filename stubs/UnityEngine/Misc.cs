@@ -46,7 +46,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        // The machine's language setting (LANG, the current culture): es is Spanish, anything else English.
+        public static SystemLanguage systemLanguage =>
+            System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "es" ? SystemLanguage.Spanish : SystemLanguage.English;
 
         public static void Quit() { Engine.QuitRequested = true; }
     }
@@ -71,7 +73,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] names = { "Default", "Player", "Enemy", "EnemyBuilding", "PlayerBuilding", "Weapon", "Died", "Ground",
-            "PlayerDetector", "EnemyDetector", "BuildingDestroyed", "Projectile", "Shield", "BuildingEnemy", "BuildingPlayer" };
+            "PlayerDetector", "EnemyDetector", "BuildingDestroyed", "Projectile", "Shield", "BuildingEnemy", "BuildingPlayer", "Gold" };
 
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
     }
