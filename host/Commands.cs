@@ -31,7 +31,7 @@ namespace Host {
 		/// <summary>
 		/// The project settings' layer collision matrix: a detector sees only units and buildings,
 		/// weapons meet neither each other nor the dead, a coin meets neither another coin nor the
-		/// chest or body that dropped it.
+		/// chest or body that dropped it, units do not stand on each other.
 		/// </summary>
 		static void LayerMatrix() {
 			foreach (string detector in new[] { "PlayerDetector", "EnemyDetector" }) {
@@ -43,6 +43,13 @@ namespace Host {
 			Physics2D.IgnoreLayerCollision(Layers.WEAPON, Layers.DIED);
 			foreach (string other in new[] { "Gold", "PlayerBuilding", "EnemyBuilding", "Died" }) {
 				Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Gold"), LayerMask.NameToLayer(other));
+			}
+			// A unit's body meets no other unit, guardian, king, trap or corpse: the engine keeps their
+			// boxes side by side, and with no sideways contacts here they would only stack.
+			foreach (int unit in new[] { Layers.PLAYER, Layers.ENEMY }) {
+				foreach (int other in new[] { Layers.PLAYER, Layers.ENEMY, Layers.PLAYER_BUILDING, Layers.ENEMY_BUILDING, Layers.DIED }) {
+					Physics2D.IgnoreLayerCollision(unit, other);
+				}
 			}
 		}
 
