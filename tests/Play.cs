@@ -47,11 +47,14 @@ static class Play {
 		Restart();
 	}
 
-	/// <summary>A new game started once, the user's saved progress edited, then started on that database.</summary>
-	public static void StartWith(Action<JToken> edit) {
-		Start();
+	/// <summary>
+	/// A new game of `user` started once and its saved progress edited; then the local user starts
+	/// on that database.
+	/// </summary>
+	public static void StartWith(Action<JToken> edit, string user = "player-1") {
+		Start(null, user);
 		JObject db = JObject.Parse(Saved());
-		edit(db["game"]["users"]["player-1"]);
+		edit(db["game"]["users"][user]);
 		Start(db.ToString());
 	}
 
@@ -60,10 +63,7 @@ static class Play {
 	/// hub's FindGame pressed: the rival is the opponent found.
 	/// </summary>
 	public static void StartAgainstRival(Action<JToken> edit) {
-		Start(null, "rival");
-		JObject db = JObject.Parse(Saved());
-		edit(db["game"]["users"]["rival"]);
-		Start(db.ToString());
+		StartWith(edit, "rival");
 		Do("click FindGame", "wait 0.5");
 	}
 
