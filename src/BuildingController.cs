@@ -104,10 +104,10 @@ public class BuildingController : EntityController
             spriteRenderer.sprite = destroy1;
         }
 
-        if (entity.life <= 0)
+        if (entity.life <= 0 && !isDead)
         {
             // The building moves to the DESTROYED_BUILDING layer, then Die runs with a 5 second
-            // delay.
+            // delay, once.
             SetLayerRecursively(gameObject, Layers.DESTROYED_BUILDING);
             StartCoroutine(Die(null, 5));
             isDead = true;

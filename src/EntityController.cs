@@ -165,8 +165,8 @@ public abstract class EntityController : MonoBehaviour
     void Update()
     {
 
-        // kill is never reset here, so Die is started again on every frame while it stays true.
-        if (kill)
+        // Die sets isDead, so kill starts it once.
+        if (kill && !isDead)
         {
             StartCoroutine(Die(null));
         }

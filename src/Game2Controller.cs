@@ -203,14 +203,14 @@ public class Game2Controller : MonoBehaviour {
 
 	/// <summary>
 	/// All three checks run in the same frame, so a king death and the timeout can both call
-	/// FinishGame.
+	/// FinishGame. When both kings die in the same frame, the loss stands.
 	/// </summary>
 	void CheckIfEnd() {
 		if (playerController.IsDead) {
 			FinishGame (false);
 			gameOver.SetActive (true);
 		}
-		if (enemy.IsDead && !enemyKingDead) {
+		if (enemy.IsDead && !enemyKingDead && !playerController.IsDead) {
 			FinishGame (true);
 			enemyKingDead = true;
 		}
@@ -305,7 +305,8 @@ public class Game2Controller : MonoBehaviour {
 			shield.GetComponent<ShieldKingController> ().target = target [0];
 			break;
 		}
-		if (!isEnemy) {
+		// Set for the local player's casts only: their side is playerOnRight.
+		if (isEnemy == Game.game.skirmish.playerOnRight) {
 			spellInvoked = true;
 		}
 	}
@@ -373,8 +374,7 @@ public class Game2Controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// If the prefab is missing obj stays null, and the isEnemy branch reads obj.transform before
-	/// the null check below.
+	/// If the prefab is missing obj stays null, and nothing is placed.
 	/// </summary>
 	GameObject Instantiate(Entity entity, Vector3 spawnPoint, bool isEnemy) {
 		GameObject obj = null;
@@ -383,7 +383,7 @@ public class Game2Controller : MonoBehaviour {
 			obj = Instantiate (prefab) as GameObject;
 		}
 
-		if (isEnemy) {
+		if (isEnemy && obj != null) {
 			foreach (Transform t in obj.transform) {
 				if (t.name.Equals ("Body")) {
 					Sprite body = Minions.GetSpriteBody (entity.type);

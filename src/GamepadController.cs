@@ -28,8 +28,8 @@ public static class GamepadController {
     public static Vector3 getRelativePosition()
     {
         Vector3 newPosition = Input.mousePosition;
-        // Camera depth is used as the distance from the camera for the screen-to-world conversion.
-        newPosition.z = (Camera.main.depth);
+        // The distance from the camera to the world's z 0 plane.
+        newPosition.z = -Camera.main.transform.position.z;
         newPosition = Camera.main.ScreenToWorldPoint(newPosition);
 
         return newPosition;
@@ -38,7 +38,7 @@ public static class GamepadController {
     public static Vector3 getAbsoultePosition()
     {
         Vector3 newPosition = Input.mousePosition;
-        newPosition.z = (Camera.main.depth);
+        newPosition.z = -Camera.main.transform.position.z;
        
 
         return newPosition;

@@ -141,7 +141,8 @@ public class Gesture2Controller : MonoBehaviour {
 						}
 					}
 
-				} else if( GamepadController.isButton0Up()) {
+				} else if( GamepadController.isButton0Up() && currentGestureLineRenderer != null) {
+					// Only a drawn stroke is cast: a press made before the overlay opened has none.
 					Spawn ();
 				 }
 			}

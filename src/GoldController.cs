@@ -17,14 +17,15 @@ public class GoldController : MonoBehaviour {
 
 	/// <summary>
 	/// Auto-picked gold touching anything through a collision is paid to the saved player gold and
-	/// saved right away.
+	/// saved right away, once.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision)
     {
       
 
-        if (autopick)
+        if (autopick && !taken)
         {       
+            taken = true;
             Game.game.player.gold += gold;
             Game.SaveGame();
             goldAudio.volume = Game.game.soundValue;
@@ -63,8 +64,9 @@ public class GoldController : MonoBehaviour {
 
         if (autopick)
         {
-            if (other.gameObject.layer.Equals(Layers.GROUND))
+            if (other.gameObject.layer.Equals(Layers.GROUND) && !taken)
             {               
+                taken = true;
                 // Unlike the collision path, this path does not save the game.
                 Game.game.player.gold += gold;
                 goldAudio.volume = Game.game.soundValue;

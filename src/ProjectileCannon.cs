@@ -92,8 +92,8 @@ public class ProjectileCannon : WeaponController
             foreach (Collider2D collider in colliders)
             {
                 EntityController entity = collider.gameObject.GetComponent<EntityController>();
-                // The overlap circle may catch colliders whose centre lies beyond radius, so prop
-                // can go negative; Abs below turns that into positive damage.
+                // The overlap circle may catch colliders whose centre lies beyond radius; they
+                // take no damage.
                 if (entity != null && entity.isEnemy == !isEnemy)
                 {
                     Vector2 myPos = new Vector2(gameObject.transform.position.x, gameObject.transform.position.y);
@@ -102,7 +102,7 @@ public class ProjectileCannon : WeaponController
                     
                     // Damage scales only with closeness, not with speed; a unit 1.5 from the
                     // centre with radius 3 takes half damage.
-                    float prop = 1 - distance / radius;
+                    float prop = Mathf.Max(0, 1 - distance / radius);
                     if (!targets.ContainsKey(entity))
                     {
                         targets.Add(entity, prop);

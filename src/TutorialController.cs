@@ -173,7 +173,7 @@ public class TutorialController : MonoBehaviour {
                 // The looping createLine coroutines belong to this component, so destroying it
                 // stops the demo gesture.
                 Destroy(gameObject);
-                Destroy(tmpGestureLineRenderer);
+                Destroy(tmpGestureLineRenderer.gameObject);
                 break;
         }
     }

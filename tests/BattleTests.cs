@@ -109,9 +109,10 @@ public class BattleTests {
 			Stage1Won(u);
 			u["player"]["spells"] = JArray.Parse("[0,1,2]");
 		});
-		Play.Do(new[] { "scene Levels", "click Fight 2", "wait 5" }.Concat(ToEnemyKing).ToArray());
-		Play.Do("click SpellRock");
+		// The spell button pressed while the pointer still drags the view: that release draws nothing.
+		Play.Do(new[] { "scene Levels", "click Fight 2", "wait 5" }.Concat(ToEnemyKing.SkipLast(1)).Append("click SpellRock").ToArray());
 		Assert.Equal("Mana: 5", Play.Screen("Mana"));
+		Assert.DoesNotContain("Exception", Play.Do("release"));
 		Play.Do(StrokeOnKing.Append("wait 1").ToArray());
 		Assert.True(Bar("EnemyHealthBar") < 1, "the rock hits the king");
 		Play.Do("wait 4");
@@ -157,6 +158,10 @@ public class BattleTests {
 		Entity.Type[] summoned = Units(e => !e.isGuarding && !e.IsBuilding()).Select(g => g.GetComponent<EntityController>().Entity.type).ToArray();
 		Assert.Contains(Entity.Type.SOLDIER, summoned);
 		Assert.Contains(Entity.Type.ARCHER, summoned);
+		// The Inspector's kill flag on a unit with a bounty: it dies once and drops one coin.
+		Engine.Invoke(() => Units(e => !e.isGuarding && !e.IsBuilding())[0].GetComponent<EntityController>().kill = true);
+		Play.Do("wait 0.5");
+		Assert.Single(Engine.SceneObjects, g => g.GetComponent<GoldController>() != null);
 	}
 
 	[Fact]

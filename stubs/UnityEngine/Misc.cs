@@ -82,7 +82,6 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 5;
         public bool orthographic => true;
-        public float depth => 0;
         public float nearClipPlane => 0.3f;
 
         public static Camera main =>
