@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Firebase;
 using Firebase.Database;
 using Firebase.Unity.Editor;
@@ -45,8 +46,8 @@ public class FirebaseEntityManager
 
         DatabaseReference reference = FirebaseDatabase.DefaultInstance.RootReference.Child("minions");
 
-        // ContinueWith here sets no scheduler, so the listener may be called off Unity's main
-        // thread.
+        // The reply is handled on the main thread: LoadManager reads its catalogue through
+        // Resources.
         reference.GetValueAsync().ContinueWith(task =>
         {
             // A faulted task also reports IsCompleted, so the fault check must come first.
@@ -91,7 +92,7 @@ public class FirebaseEntityManager
                 listener.OnLoad(true);
             }
 
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
 }

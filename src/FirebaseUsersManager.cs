@@ -88,11 +88,10 @@ public class FirebaseUsersManager
     {
         string json = JsonConvert.SerializeObject(Game.game);
 
-        // IsCompleted is also true for faulted or canceled tasks, so the summary is written after
-        // any outcome of the full save.
+        // The summary is written only once the full save has succeeded.
         reference.SetRawJsonValueAsync(json).ContinueWith(task =>
         {
-            if (task.IsCompleted)
+            if (!task.IsFaulted && !task.IsCanceled)
             {
                 SaveMiniData();
             }

@@ -1,6 +1,7 @@
 using Firebase.Database;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -72,15 +73,15 @@ public class Menu2Controller : MonoBehaviour {
 
 	/// <summary>
 	/// Loads every player, drops the local user, picks one at random and loads that player's
-	/// kingdom.
+	/// kingdom. The replies are handled on the main thread.
 	/// </summary>
 	public void FindSkirmishGame() {
 		loading.SetActive (true);
 		menu.GetComponent<EMOpenCloseMotion> ().Close (false);
 		FirebaseDatabase.DefaultInstance.RootReference.Child (LoadingController.DATABASE)
 			.Child ("players").GetValueAsync ().ContinueWith (task => {
-				// IsCompleted is also true for faulted tasks, and task.Result then throws.
-				if (task.IsCompleted) {
+				// A faulted or canceled read has no result: the menu opens again.
+				if (!task.IsFaulted && !task.IsCanceled) {
 					DataSnapshot snapshot = task.Result;
 					Dictionary<string, MiniPlayer> map = new Dictionary<string, MiniPlayer> ();
 					foreach (DataSnapshot child in snapshot.Children) {
@@ -93,8 +94,12 @@ public class Menu2Controller : MonoBehaviour {
 							}
 						}
 					}
-					// The upper bound here is map.Count rather than Count - 1, unlike the AI
-					// picks. An empty map leaves no key to index.
+					// getInt's upper bound is exclusive. With no other player the menu opens again.
+					if (map.Count == 0) {
+						loading.SetActive (false);
+						menu.GetComponent<EMOpenCloseMotion> ().Open (false);
+						return;
+					}
 					int i = Rand.GetInstance ().getInt (0, map.Count);
 					List<string> keys = new List<string> (map.Keys);
 					GetUser (map [keys[i]], keys[i]);
@@ -102,13 +107,13 @@ public class Menu2Controller : MonoBehaviour {
 					loading.SetActive (false);
 					menu.GetComponent<EMOpenCloseMotion> ().Open (false);
 				}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext ());
 	}
 
 	void GetUser(MiniPlayer player , string id) {
 		FirebaseDatabase.DefaultInstance.RootReference.Child (LoadingController.DATABASE)
 			.Child ("users").Child(id).GetValueAsync () .ContinueWith (task => {
-				if (task.IsCompleted) {
+				if (!task.IsFaulted && !task.IsCanceled) {
 					DataSnapshot snapshot = task.Result;
 					string json = snapshot.GetRawJsonValue ();
 					if (json != null && !json.Equals (string.Empty)) {
@@ -133,7 +138,7 @@ public class Menu2Controller : MonoBehaviour {
 					menu.GetComponent<EMOpenCloseMotion> ().Open (false);
 				}
 				loading.SetActive (false);
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext ());
 
 	}
 

@@ -57,6 +57,11 @@ public class HubTests {
 
 	[Fact]
 	public void FindGameShowsTheOpponentAndFightGoesToBattle() {
+		// Alone in the database: the search ends and the menu opens again.
+		Play.Start();
+		Assert.DoesNotContain("Exception", Play.Do("click FindGame", "wait 0.1"));
+		Assert.Null(Play.Screen("LoadingText"));
+		Assert.DoesNotContain("no active button", Play.Do("click FindGame"));
 		Play.StartAgainstRival(u => { u["player"]["level"] = 3; u["player"]["name"] = "Rival"; });
 		Assert.Equal("DetailLevel: 3", Play.Screen("DetailLevel"));
 		Assert.Equal("DetailName: Rival", Play.Screen("DetailName"));

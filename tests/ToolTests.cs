@@ -110,6 +110,7 @@ public class ToolTests {
 		Dictionary<int, string> read = JsonConvert.DeserializeObject<Dictionary<int, string>>("[{\"Key\":1,\"Value\":\"a\"},{\"Key\":1,\"Value\":\"c\"}]", converter);
 		Assert.Equal(new Dictionary<int, string> { { 1, "a" } }, read);
 		Assert.Null(JsonConvert.DeserializeObject<Dictionary<int, string>>("null", converter));
+		Assert.Equal(new Dictionary<int, string> { { 2, "b" } }, JsonConvert.DeserializeObject<IDictionary<int, string>>("[{\"Key\":2,\"Value\":\"b\"}]", converter));
 	}
 
 	[Fact]

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -36,6 +37,7 @@ namespace UnityEngine
         static List<(Object obj, double at)> timed = new List<(Object, double)>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static readonly MainLoop loop = new MainLoop();
+        static readonly MainContext context = new MainContext();
 
         // Prefabs and scenes
 
@@ -85,6 +87,7 @@ namespace UnityEngine
 
         static void OnMain(Action action)
         {
+            SynchronizationContext.SetSynchronizationContext(context);
             var task = new Task(action);
             task.RunSynchronously(loop);
             if (task.IsFaulted) ExceptionDispatchInfo.Capture(task.Exception.InnerException).Throw();
@@ -385,6 +388,12 @@ namespace UnityEngine
                     if (task.IsFaulted) Log(task.Exception.InnerException.ToString());
                 }
             }
+        }
+
+        // The main thread's context, as the engine's: what is posted to it runs on the main loop.
+        sealed class MainContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { new Task(() => d(state)).Start(loop); }
         }
     }
 }

@@ -30,7 +30,8 @@ namespace RenviLia.Json
             if (reader.TokenType == JsonToken.Null)
                 return null;
 
-            var dict = Activator.CreateInstance(objectType) as IDictionary;
+            // An IDictionary<,> member gets a Dictionary<,> of the same arguments.
+            var dict = Activator.CreateInstance(objectType.IsInterface ? typeof(System.Collections.Generic.Dictionary<,>).MakeGenericType(objectType.GetGenericArguments()) : objectType) as IDictionary;
 
             var arg_types = objectType.GetGenericArguments();
             var array = Newtonsoft.Json.Linq.JArray.Load(reader);
