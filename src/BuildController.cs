@@ -176,6 +176,8 @@ public class BuildController : MonoBehaviour {
 		Camera.main.GetComponent<CameraScript> ().lockCamera (false);
 		mapGenerator.Delete ();
 		mapGenerator.LoadKingdom (Game.game.player.kingdom,true,0f,true);
+		// The occupied cells are those of the layout just loaded, not of a cancelled one.
+		UpdateMap ();
 		foreach(Transform child in buttons.transform)
 		{
 			Destroy(child.gameObject);
@@ -620,7 +622,7 @@ public class BuildController : MonoBehaviour {
 					// Only a chest keeps its earlier date, and only when it stays on the same
 					// cell; any other trap, or a moved chest, gets the current time in
 					// milliseconds.
-					if (t.isBuild && t.type == Trap.TrapType.CHEST && t.x == trap.x && t.y == trap.y) {
+					if (t.isBuild && t.type == Trap.TrapType.CHEST && trap.type == t.type && t.x == trap.x && t.y == trap.y) {
 						trap.date = t.date;
 						isExist = true;
 						break;

@@ -66,8 +66,8 @@ public class BuildingGenerator : MonoBehaviour {
         if(mat != null)
         {
             // Motion is scaled by the number of sparse rows and columns plus one: result 2.0 with
-            // 3 sparse lines gives 8.0.
-            return result * (mat.GetEmptyRowsAndCols() + 1);
+            // 3 sparse lines gives 8.0. Both builds keep the layout they built in bMat.
+            return result * (bMat.GetEmptyRowsAndCols() + 1);
         }
         else
         {
@@ -78,8 +78,11 @@ public class BuildingGenerator : MonoBehaviour {
     public void GenerateBuilding(BuildingMatrix mat)
     {
         this.mat = mat;
-        // GetBooleanMatrix draws a new random layout on every call.
+        // GetBooleanMatrix draws a new random layout on every call, so the one built is kept, as a
+        // copy: GenerateSingleSpots clears its cells.
         bool[,] bMat = mat.GetBooleanMatrix();
+        this.bMat = new BuildingMatrixBinary(new bool[60], 10, 6);
+        this.bMat.mat = (bool[,])bMat.Clone();
         GenerateSingleSpots(bMat);      
     }
 

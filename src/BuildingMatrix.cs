@@ -47,8 +47,8 @@ public class BuildingMatrix{
             int eqBlocks = 0;
             for (int j = 0; j < m; j++)
             {
-                // A row counts only when every cell in it is filled.
-                if(bMat[i,j] && bMat[i,m-1-j])
+                // A row counts when every cell matches its mirror cell, filled or empty.
+                if(bMat[i,j] == bMat[i,m-1-j])
                 {
                     eqBlocks = eqBlocks + 1;
                 }

@@ -36,7 +36,7 @@ public class BuildingMatrixBinary
             int eqBlocks = 0;
             for (int j = 0; j < m; j++)
             {
-                if (mat[i, j] && mat[i, m-1-j])
+                if (mat[i, j] == mat[i, m-1-j])
                 {
                     eqBlocks = eqBlocks + 1;
                 }

@@ -125,8 +125,8 @@ public class GenerateMap : MonoBehaviour {
     }
 
     /// <summary>
-    /// Old tiles are destroyed before Generate, which appends to the same list, so stale tiles
-    /// don't pile up.
+    /// Old tiles are destroyed and dropped from the list before Generate, which appends to it, so
+    /// stale tiles don't pile up.
     /// </summary>
     public void ChangeWorld() {
 
@@ -134,6 +134,7 @@ public class GenerateMap : MonoBehaviour {
         {
             Destroy(tmp);
         }
+        tiles.Clear();
         background.sprite = Sky.GetSky(loadPlayerKingdom ? Game.game.player.kingdom.world : Game.game.skirmish.player2.kingdom.world);
 
         Generate();

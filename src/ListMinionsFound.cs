@@ -76,12 +76,13 @@ public class ListMinionsFound{
 	}
 
 	/// <summary>
-	/// rotation.z is a quaternion component, not an angle. A 90-degree turn about z gives about
-	/// 0.707, which rounds to 1 and swaps width and height.
+	/// rotation.z is a quaternion component, not an angle: sin(angle / 2). Twice its square is 0
+	/// upright, 1 on a side (90 or 270 degrees) and 2 upside down; only on a side are width and
+	/// height swapped.
 	/// </summary>
 	private Vector2 GetScale(GameObject obj) {
 		EntityController controller = obj.GetComponent<EntityController>();
-		if(Mathf.Round(obj.transform.rotation.z) == 1) {
+		if(Mathf.Round(2 * obj.transform.rotation.z * obj.transform.rotation.z) == 1) {
 			return new Vector2(controller.scaleY, controller.scaleX);
 		}
 		return new Vector2(controller.scaleX, controller.scaleY);
@@ -460,7 +461,9 @@ public class ListMinionsFound{
 			}
 		}
 
-		list = j;
+		// Pruned in place, so a list handed out by GetList stays this set.
+		list.Clear();
+		list.AddRange(j);
 
 		return contains;
 	}

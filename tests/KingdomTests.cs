@@ -22,6 +22,10 @@ public class KingdomTests {
 		Play.Do("click Cancel");
 		Assert.Single(Engine.SceneObjects, g => g.GetComponent<BuildingController>() != null);
 		Assert.Equal("block9 85,0", Built("blocks"));
+		// The block moved away and cancelled stands at 85 again: a new one dragged there stays beside it.
+		Play.Do("click Build", "wait 1", "press 85.5 0.5", "move 97 0", "wait 0.2", "release", "click Cancel", "click Build", "wait 1");
+		Play.Do("press 90 0", "click BuildButton 1", "wait 0.2", "move 85 0", "wait 0.2", "release", "click Apply");
+		Assert.Equal("block9 85,0;block9 90,0", Built("blocks"));
 		Play.Restart();
 		Assert.Single(Engine.SceneObjects, g => g.GetComponent<BuildingController>() != null && g.transform.position.x == 85);
 	}

@@ -33,6 +33,9 @@ public class ToolTests {
 		BuildingGenerator generator = Generator();
 		// Rows 1-9 full, row 0 empty: the blocks fall one row, and one line is sparse.
 		bool[] layout = Enumerable.Range(0, 60).Select(i => i >= 6).ToArray();
+		// Every row mirrors itself, the empty one too; so in a matrix that always draws rows 0-5 full.
+		Assert.Equal(10, new BuildingMatrixBinary(layout, 10, 6).GetSymetry());
+		Assert.Equal(10, new BuildingMatrix(Enumerable.Range(0, 60).Select(i => i < 36 ? 1f : 0).ToArray(), 10, 6).GetSymetry());
 		// No input builds from a BuildingMatrixBinary, and GetResult is shown nowhere.
 		Engine.Invoke(() => generator.GenerateBuilding(new BuildingMatrixBinary(layout, 10, 6)));
 		// The blocks' motion as the generator sums it each frame: their squared speeds.
