@@ -29,15 +29,15 @@ public class BookSpellsController : MonoBehaviour
         {
             if (Game.game.spellsUnlocked.Contains(spells[i].typeSpell))
             {
-                GameObject minionButton = (GameObject)Instantiate(spellPrefab);
-                minionButton.transform.SetParent(spellsGrid.transform);
-                minionButton.transform.localScale = Vector3.one;
+                GameObject spellButton = (GameObject)Instantiate(spellPrefab);
+                spellButton.transform.SetParent(spellsGrid.transform);
+                spellButton.transform.localScale = Vector3.one;
                 // Copied per iteration so the lambda below captures this spell's index, not the
                 // loop counter.
                 int index = i;
-                minionButton.GetComponent<Button>().onClick.AddListener(() => OnClickSpell(spells[index].typeSpell));
-                minionButton.transform.Find("Icon").Find("Spell").GetComponent<Image>().sprite = Spells.GetPicture(spells[i].typeSpell);
-                minionButton.GetComponentInChildren<Text>().text = Game.GetSpellName(spells[i].typeSpell);
+                spellButton.GetComponent<Button>().onClick.AddListener(() => OnClickSpell(spells[index].typeSpell));
+                spellButton.transform.Find("Icon").Find("Spell").GetComponent<Image>().sprite = Spells.GetPicture(spells[i].typeSpell);
+                spellButton.GetComponentInChildren<Text>().text = Game.GetSpellName(spells[i].typeSpell);
             }
         }
     }

@@ -447,8 +447,8 @@ public class BuildController : MonoBehaviour {
 	public void CreateNewTrap(Trap.TrapType type){
 		// New traps are kinematic enemies with their detector turned off so they stay still and do
 		// not react while being placed.
-		GameObject prefub = Traps.GetTrap (type);
-		objSelected = Object.Instantiate (prefub);
+		GameObject prefab = Traps.GetTrap (type);
+		objSelected = Object.Instantiate (prefab);
 		objSelected.GetComponent<Rigidbody2D> ().isKinematic = true;
 		objSelected.GetComponent<EntityController> ().isEnemy = true;
 		Transform detector = objSelected.transform.Find ("Detector");	

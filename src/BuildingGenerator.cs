@@ -32,7 +32,7 @@ public class BuildingGenerator : MonoBehaviour {
 	void Update () {
         // Runs every frame, even after ready, so result keeps growing; read GetResult when IsReady
         // first turns true.
-        Evalutate();
+        Evaluate();
         if(time >= TIME_EVALUATE_SEC)
         {
             ready = true;          
@@ -43,7 +43,7 @@ public class BuildingGenerator : MonoBehaviour {
         }
     }
 
-    void Evalutate()
+    void Evaluate()
     {
         for (int i = 0; i < objsCreated.Count; i++)
         {

@@ -127,7 +127,7 @@ public class BuildingMatrix{
     }
     public bool[,] GetBooleanMatrix()
     {
-        bool[,] contructBMat = new bool[n, m];
+        bool[,] constructBMat = new bool[n, m];
         int nBlocks = 0;
 
         // Repeated passes fill only empty cells, so the count only rises. It stops at the first
@@ -139,10 +139,10 @@ public class BuildingMatrix{
             {
                 for (int j = 0; j < m; j++)
                 {
-                    if (!contructBMat[i, j])
+                    if (!constructBMat[i, j])
                     {
-                        contructBMat[i, j] = Rand.GetInstance().getFloat() <= mat[i, j];
-                        if (contructBMat[i, j])
+                        constructBMat[i, j] = Rand.GetInstance().getFloat() <= mat[i, j];
+                        if (constructBMat[i, j])
                         {
                             nBlocks++;
                         }
@@ -159,7 +159,7 @@ public class BuildingMatrix{
             }
         } while (!IsTimeToStop(nBlocks));
 
-        return contructBMat;
+        return constructBMat;
     }
 
     bool IsTimeToStop(int nBlocks)
@@ -167,8 +167,8 @@ public class BuildingMatrix{
         float minPrec = 0.6f;
         float maxPrec = 0.65f;
 
-        int limitRow = n * m;
+        int cellCount = n * m;
 
-        return limitRow * minPrec <= nBlocks && limitRow * maxPrec >= nBlocks;
+        return cellCount * minPrec <= nBlocks && cellCount * maxPrec >= nBlocks;
     }
 }

@@ -138,12 +138,12 @@ public class ChestController : TrapController
             gold.transform.position = new Vector3(this.transform.position.x + 1.5f, this.transform.position.y + 1, this.transform.position.z - 1);
             // The horizontal force ranges from about -120 to 120, so the coins fan out both ways
             // while rising with force 300.
-            int yRand = Rand.GetInstance().getInt(0, 120);
+            int xRand = Rand.GetInstance().getInt(0, 120);
             if (Rand.GetInstance().getBool())
             {
-                yRand *= -1;
+                xRand *= -1;
             }
-            gold.GetComponent<Rigidbody2D>().AddForce(new Vector2(yRand, 300));
+            gold.GetComponent<Rigidbody2D>().AddForce(new Vector2(xRand, 300));
             // The 0.1 s gap spreads the coins over time instead of spawning them all in one frame.
             yield return new WaitForSeconds(0.1f);
         }

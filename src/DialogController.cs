@@ -13,7 +13,7 @@ public class DialogController : MonoBehaviour {
 
     private bool playerDialogActive = false;
 
-    private GameObject buubleChatObj;
+    private GameObject bubbleChatObj;
 
     private List<Dialog> dialogs;
     
@@ -52,10 +52,10 @@ public class DialogController : MonoBehaviour {
 
         // Only one bubble is tracked; once Unity destroys it the reference compares as null and a
         // new reaction can be shown.
-        buubleChatObj = Instantiate(bubble);
-        buubleChatObj.transform.SetParent(target.transform);
-        buubleChatObj.GetComponentInChildren<Text>().text = message;
-        var rect = buubleChatObj.GetComponent<RectTransform>();
+        bubbleChatObj = Instantiate(bubble);
+        bubbleChatObj.transform.SetParent(target.transform);
+        bubbleChatObj.GetComponentInChildren<Text>().text = message;
+        var rect = bubbleChatObj.GetComponent<RectTransform>();
         rect.localPosition = new Vector3(0.8f, 1.639545f, 0);
         // The negative x scale flips the bubble on the x axis, which this code pairs with the 0.8
         // x offset.
@@ -69,7 +69,7 @@ public class DialogController : MonoBehaviour {
     {
 
         // A reaction is shown only when no bubble exists and the 40-second timer has allowed it.
-        if (buubleChatObj == null && playerDialogActive)
+        if (bubbleChatObj == null && playerDialogActive)
         {          
             CreateBubbleChat(player, DialogsDB.getRandomPlayerAttack());
         }
@@ -83,7 +83,7 @@ public class DialogController : MonoBehaviour {
        
           
 
-        if (buubleChatObj == null && playerDialogActive)
+        if (bubbleChatObj == null && playerDialogActive)
         {           
             CreateBubbleChat(player, DialogsDB.getRandomPlayerHit());
         }
@@ -100,9 +100,9 @@ public class DialogController : MonoBehaviour {
     {       
 
         // Tutorial and quest text always replace the current bubble, ignoring the timer.
-        if(buubleChatObj != null)
+        if(bubbleChatObj != null)
         {
-            Destroy(buubleChatObj);
+            Destroy(bubbleChatObj);
         }
 
         CreateBubbleChat(player, msg);
@@ -112,9 +112,9 @@ public class DialogController : MonoBehaviour {
     public void OnQuest(string msg)
     {
 
-        if (buubleChatObj != null)
+        if (bubbleChatObj != null)
         {
-            Destroy(buubleChatObj);
+            Destroy(bubbleChatObj);
         }
 
         CreateBubbleChat(player, msg);

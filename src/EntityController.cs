@@ -7,9 +7,9 @@ public abstract class EntityController : MonoBehaviour
 {
     private bool isReverse;
 
-    private Rigidbody2D rigibody;
+    private Rigidbody2D rigidBody;
 
-    private bool commingBackToPosition;
+    private bool comingBackToPosition;
 
     private ListMinionsFound listMinions;
 
@@ -124,7 +124,7 @@ public abstract class EntityController : MonoBehaviour
             isEnemy = (gameObject.layer == Layers.ENEMY ||
             gameObject.layer == Layers.ENEMY_BUILDING) ? true : false;
 
-        rigibody = GetComponent<Rigidbody2D>();
+        rigidBody = GetComponent<Rigidbody2D>();
 
         var weaponController = GetComponentInChildren<WeaponController>();
 
@@ -353,7 +353,7 @@ public abstract class EntityController : MonoBehaviour
 
     public void setReverse()
     {
-        if (rigibody.velocity.x > 0.1f && !isReverse)
+        if (rigidBody.velocity.x > 0.1f && !isReverse)
         {
             Vector3 localScale = transform.localScale;
             localScale.x *= -1;
@@ -361,7 +361,7 @@ public abstract class EntityController : MonoBehaviour
             isReverse = true;
 
         }
-        else if (rigibody.velocity.x < -0.1f && isReverse)
+        else if (rigidBody.velocity.x < -0.1f && isReverse)
         {
             Vector3 localScale = transform.localScale;
             localScale.x *= -1;
@@ -723,7 +723,7 @@ public abstract class EntityController : MonoBehaviour
 
     public void BackToPosition()
     {
-        commingBackToPosition = true;
+        comingBackToPosition = true;
     }
 
     protected virtual void OnAllyFound(GameObject obj)

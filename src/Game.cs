@@ -129,7 +129,7 @@ public class Game {
 	/// <summary>
 	/// How many of each guardian, block and trap a kingdom may own.
 	/// </summary>
-	public ConstructionsLevels GetContructionLevel() {
+	public ConstructionsLevels GetConstructionLevel() {
 		ConstructionsLevels levels = new ConstructionsLevels ();
 		levels.guardians = new List<ConstructionsLevels.MinionsValue> ();
 		foreach (Entity.Type type in new[] { Entity.Type.SOLDIER, Entity.Type.ARCHER, Entity.Type.KNIGHT, Entity.Type.ROGUE, Entity.Type.PRIEST }) {

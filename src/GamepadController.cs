@@ -35,7 +35,7 @@ public static class GamepadController {
         return newPosition;
     }
 
-    public static Vector3 getAbsoultePosition()
+    public static Vector3 getAbsolutePosition()
     {
         Vector3 newPosition = Input.mousePosition;
         newPosition.z = -Camera.main.transform.position.z;

@@ -55,8 +55,8 @@ public class LanguageUtils {
 			TextAsset spanish = Resources.Load<TextAsset> ("Language/spanish");
 			language.language = Language.Deserialize(spanish.text);
 		} else {
-			TextAsset spanish = Resources.Load<TextAsset>("Language/english");
-			language.language = Language.Deserialize (spanish.text);
+			TextAsset english = Resources.Load<TextAsset>("Language/english");
+			language.language = Language.Deserialize (english.text);
 		}
 
 		return language;

@@ -124,7 +124,7 @@ public class ListMinionsFound{
 		float minDistanceY = float.MinValue;
 		// This margin is added to each gap, so a target touching edge to edge still counts as 0.15
 		// ahead rather than 0.
-		float awayOration = 0.15f;
+		float edgeMargin = 0.15f;
 
 		Vector2 posMinion = minion.GetComponent<EntityController>().origin.position;
 		Vector2 scaleMinion = new Vector2(minion.GetComponent<EntityController> ().scaleX, minion.GetComponent<EntityController> ().scaleY);
@@ -143,7 +143,7 @@ public class ListMinionsFound{
 						if(posMinion.x < posTarget.x){
 							distance = (posTarget.x - scaleTarget.x/2) - (posMinion.x + scaleMinion.x / 2);
 						}
-						distance += awayOration;
+						distance += edgeMargin;
 
 						float distY = Mathf.Abs(posTarget.y - posMinion.y);
 
@@ -164,7 +164,7 @@ public class ListMinionsFound{
 
 						float distX = 0f;
 						if(posMinion.x < origin.x) {
-							distX = (origin.x - scale.x/2) - (posMinion.x + scaleMinion.x / 2) + awayOration;
+							distX = (origin.x - scale.x/2) - (posMinion.x + scaleMinion.x / 2) + edgeMargin;
 						}
 						float distY = origin.y - posMinion.y;
 
@@ -212,7 +212,7 @@ public class ListMinionsFound{
 		Telemetry objReturn = null;
 		float minDistance = float.MaxValue;
 		float minDistanceY = float.MinValue;
-		float awayOration = 0.15f;
+		float edgeMargin = 0.15f;
 
 		Vector2 posMinion = minion.GetComponent<EntityController>().origin.position;
 		Vector2 scaleMinion = new Vector2(minion.GetComponent<EntityController> ().scaleX, minion.GetComponent<EntityController> ().scaleY);
@@ -259,9 +259,9 @@ public class ListMinionsFound{
 
 						float distX = 0f;
 						if(!isEnemy && posMinion.x < origin.x) {
-							distX = (origin.x - scale.x/2) - (posMinion.x + scaleMinion.x / 2) + awayOration;
+							distX = (origin.x - scale.x/2) - (posMinion.x + scaleMinion.x / 2) + edgeMargin;
 						} else if(isEnemy && posMinion.x > origin.x) {
-							distX = (posMinion.x - scaleMinion.x / 2) - (origin.x + scale.x/2) + awayOration;
+							distX = (posMinion.x - scaleMinion.x / 2) - (origin.x + scale.x/2) + edgeMargin;
 						}
 						// This is signed, so only blocks whose origin lies above the minion's
 						// origin pass the distY > 0 checks.
@@ -398,8 +398,8 @@ public class ListMinionsFound{
 
 		foreach (GameObject target in list) {
 			if(target != null) {
-				EntityController TargetController = target.GetComponent<EntityController>();
-				if(Vector2.Distance(minion.transform.position, target.transform.position) <= radius && TargetController != null && TargetController.Entity.life < TargetController.Entity.maxLife) {
+				EntityController targetController = target.GetComponent<EntityController>();
+				if(Vector2.Distance(minion.transform.position, target.transform.position) <= radius && targetController != null && targetController.Entity.life < targetController.Entity.maxLife) {
 					listRandom.Add(target);
 				}
 			}

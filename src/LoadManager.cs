@@ -29,20 +29,20 @@ public class LoadManager {
 		string rutaKnight = "Minions/knight";
 		string rutaRogue = "Minions/rogue";
 		string rutaPriest = "Minions/priest";
-		List<Entity> entitys = new List<Entity>();
+		List<Entity> entities = new List<Entity>();
 		// A missing Resources file makes Load return null and .text throw. The list order follows
 		// these loads.
 		Entity soldier = JsonConvert.DeserializeObject<Soldier> (Resources.Load<TextAsset> (rutaSoldier).text);
-		entitys.Add (soldier);
+		entities.Add (soldier);
 		Entity archer = JsonConvert.DeserializeObject<Archer> (Resources.Load<TextAsset> (rutaArcher).text);
-		entitys.Add (archer);
+		entities.Add (archer);
 		Entity knight = JsonConvert.DeserializeObject<Knight> (Resources.Load<TextAsset> (rutaKnight).text);
-		entitys.Add (knight);
+		entities.Add (knight);
 		Entity rogue = JsonConvert.DeserializeObject<Rogue> (Resources.Load<TextAsset> (rutaRogue).text);
-		entitys.Add (rogue);
+		entities.Add (rogue);
 		Entity priest = JsonConvert.DeserializeObject<Priest> (Resources.Load<TextAsset> (rutaPriest).text);
-		entitys.Add (priest);
-		entity.AddRange (entitys);
+		entities.Add (priest);
+		entity.AddRange (entities);
 		return entity;
 	}
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class ProjectileCannon : WeaponController
 {
-    Rigidbody2D arrow;
+    Rigidbody2D body;
     public GameObject explosion;
 
     public Vector2 velocity;
@@ -20,7 +20,7 @@ public class ProjectileCannon : WeaponController
     // Start is called before the first frame update
     void Start()
     {
-        arrow = this.GetComponent<Rigidbody2D>();
+        body = this.GetComponent<Rigidbody2D>();
         if (velocity.x >= 0)
         {
             isReverse = false;
@@ -29,7 +29,7 @@ public class ProjectileCannon : WeaponController
         {
             isReverse = true;
         }
-        arrow.AddForce(velocity);
+        body.AddForce(velocity);
     }
 
     void OnApplicationQuit()
@@ -42,11 +42,11 @@ public class ProjectileCannon : WeaponController
         Vector2 vectorUnityCorrected;
         if (isReverse)
         {
-            vectorUnityCorrected = arrow.velocity;
+            vectorUnityCorrected = body.velocity;
         }
         else
         {
-            vectorUnityCorrected = new Vector2(arrow.velocity.x * -1, arrow.velocity.y);
+            vectorUnityCorrected = new Vector2(body.velocity.x * -1, body.velocity.y);
         }
         float x = 0;
         float y = 0;
@@ -65,7 +65,7 @@ public class ProjectileCannon : WeaponController
         {
             angle = 360 - angle;
         }
-        arrow.rotation = angle;
+        body.rotation = angle;
     }
 
     public void DestroyItself() {

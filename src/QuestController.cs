@@ -104,21 +104,21 @@ public class QuestController : MonoBehaviour
             enemy.updates.Add(update);
         }
 
-        MinionUpdate updateKING = new MinionUpdate();
-        updateKING.type = Entity.Type.KING;
+        MinionUpdate kingUpdate = new MinionUpdate();
+        kingUpdate.type = Entity.Type.KING;
         for (int i = 0; i < scenario.level; i++)
         {
             // The king draws from three values only, so it never gets spawn time points.
             switch (Rand.GetInstance().getInt(0,3))
             {
                 case 0:
-                    updateKING.attack++;
+                    kingUpdate.attack++;
                     break;
                 case 1:
-                    updateKING.defense++;
+                    kingUpdate.defense++;
                     break;
                 case 2:
-                    updateKING.life++;
+                    kingUpdate.life++;
                     break;
             }
         }
@@ -127,7 +127,7 @@ public class QuestController : MonoBehaviour
         // Enemy mana regeneration grows with scenario level: level 4 gives 5.
         enemy.mana_regeneration_base = 1 + scenario.level;
 
-        enemy.kingUpdate = updateKING;
+        enemy.kingUpdate = kingUpdate;
         enemy.spells = scenario.spells;
         skirmish.player2 = enemy;
         skirmish.player2.minions = scenario.enemies;

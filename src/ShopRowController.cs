@@ -50,15 +50,15 @@ public class ShopRowController : MonoBehaviour
         // appear.
         if (entity.Equals(Entity.Type.BUILDING))
         {
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(buildingType) - Game.game.player.kingdom.GetAmount(buildingType)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(buildingType) - Game.game.player.kingdom.GetAmount(buildingType)).ToString();
         }
         else if (entity.Equals(Entity.Type.TRAP))
         {
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(trapType) - Game.game.player.kingdom.GetAmount(trapType)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(trapType) - Game.game.player.kingdom.GetAmount(trapType)).ToString();
         }
         else
         {
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(entity) - Game.game.player.kingdom.GetAmount(entity)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(entity) - Game.game.player.kingdom.GetAmount(entity)).ToString();
         }
     }
 
@@ -82,13 +82,13 @@ public class ShopRowController : MonoBehaviour
         // A purchase needs enough gold and at least one free slot under the limit. Otherwise
         // nothing changes and no gold is taken.
         if (Game.game.player.gold >= gold &&
-            Game.game.GetContructionLevel().GetValue(trapType) > Game.game.player.kingdom.GetAmount(trapType)) {
+            Game.game.GetConstructionLevel().GetValue(trapType) > Game.game.player.kingdom.GetAmount(trapType)) {
             Game.game.player.gold -= gold;
 
             TrapBuilding instance = new TrapBuilding();
             instance.type = trapType;
             Game.game.player.kingdom.traps.Add(instance);
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(trapType) - Game.game.player.kingdom.GetAmount(trapType)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(trapType) - Game.game.player.kingdom.GetAmount(trapType)).ToString();
 
             // Saved right away so the spent gold and the new item persist together.
             Game.SaveGame();
@@ -98,7 +98,7 @@ public class ShopRowController : MonoBehaviour
     private void BuyGuardian()
     {
         if (Game.game.player.gold >= gold &&
-            Game.game.GetContructionLevel().GetValue(entity) > Game.game.player.kingdom.GetAmount(entity))
+            Game.game.GetConstructionLevel().GetValue(entity) > Game.game.player.kingdom.GetAmount(entity))
         {
             Game.game.player.gold -= gold;
 
@@ -106,7 +106,7 @@ public class ShopRowController : MonoBehaviour
             guardian.minion = entity;
 
             Game.game.player.kingdom.guardians.Add(guardian);
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(entity) - Game.game.player.kingdom.GetAmount(entity)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(entity) - Game.game.player.kingdom.GetAmount(entity)).ToString();
 
             Game.SaveGame();
         }
@@ -114,14 +114,14 @@ public class ShopRowController : MonoBehaviour
 
     private void BuyBlock() {
         if (Game.game.player.gold >= gold &&
-            Game.game.GetContructionLevel().GetValue(buildingType) > Game.game.player.kingdom.GetAmount(buildingType)) {
+            Game.game.GetConstructionLevel().GetValue(buildingType) > Game.game.player.kingdom.GetAmount(buildingType)) {
             Game.game.player.gold -= gold;
 
             Block block = new Block();
             block.type = buildingType;
 
             Game.game.player.kingdom.blocks.Add(block);
-            number_text.text = "x" + (Game.game.GetContructionLevel().GetValue(buildingType) - Game.game.player.kingdom.GetAmount(buildingType)).ToString();
+            number_text.text = "x" + (Game.game.GetConstructionLevel().GetValue(buildingType) - Game.game.player.kingdom.GetAmount(buildingType)).ToString();
 
             Game.SaveGame();
         }

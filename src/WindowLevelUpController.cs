@@ -25,8 +25,8 @@ public class WindowLevelUpController : MonoBehaviour {
 
         // Upgrade buttons are disabled once no skill points are left, so further clicks are
         // ignored.
-        int ponints = Game.game.player.GetSkillPointsAvailable();
-        if (ponints > 0) {
+        int points = Game.game.player.GetSkillPointsAvailable();
+        if (points > 0) {
             buttonLife.enabled = true;
             buttonManaMax.enabled = true;
             buttonMana.enabled = true;

@@ -27,14 +27,14 @@ namespace RenviLia.Json
         {
             // A fresh serializer with only the Vector3 converter writes the vectors, so the outer
             // serializer's settings don't apply.
-            var serializer2 = new JsonSerializer();
-            serializer2.Converters.Add(new Vector3Converter());
+            var vectorSerializer = new JsonSerializer();
+            vectorSerializer.Converters.Add(new Vector3Converter());
             var v = (Bounds)value;
             // Bounds is written as center and extents, which is half the size.
             var item = new JObject
             {
-                { "center", JToken.FromObject(v.center, serializer2) },
-                { "extents", JToken.FromObject(v.extents, serializer2) }
+                { "center", JToken.FromObject(v.center, vectorSerializer) },
+                { "extents", JToken.FromObject(v.extents, vectorSerializer) }
             };
             item.WriteTo(writer);
         }
