@@ -22,9 +22,7 @@ public class ArcherController : RangeController
 
     public override void Idle()
     {
-        // move is always 0 here, so idling always sets Speed to zero.
-        int move = 0;
-        GetComponent<Animator>().SetFloat("Speed", Mathf.Abs(move));
+        GetComponent<Animator>().SetFloat("Speed", 0);
     }
 
     public override IEnumerator Skill()

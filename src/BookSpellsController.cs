@@ -29,7 +29,7 @@ public class BookSpellsController : MonoBehaviour
         {
             if (Game.game.spellsUnlocked.Contains(spells[i].typeSpell))
             {
-                GameObject spellButton = (GameObject)Instantiate(spellPrefab);
+                GameObject spellButton = Instantiate(spellPrefab);
                 spellButton.transform.SetParent(spellsGrid.transform);
                 spellButton.transform.localScale = Vector3.one;
                 // Copied per iteration so the lambda below captures this spell's index, not the

@@ -248,7 +248,7 @@ public class BuildController : MonoBehaviour {
 				// The selected object's cells are taken out of the occupied list before dragging
 				// so IsCorrectPlace does not see the object colliding with itself; UpdateMap on
 				// release puts them back.
-				RemoveFromMap ((Vector2)objSelected.transform.position, objSelected);
+				RemoveFromMap (objSelected.transform.position, objSelected);
 				posObjSelected = objSelected.transform.position;
 			} else {
 				objSelected = null;
@@ -347,7 +347,7 @@ public class BuildController : MonoBehaviour {
 	public void OnRotateClick(){
 		if (objActions != null) {
 			if (objActions.transform.localScale.x > 1 && objActions.GetComponent<BuildingController> () != null) {
-				RemoveFromMap ((Vector2)objActions.transform.position, objActions);
+				RemoveFromMap (objActions.transform.position, objActions);
 				RotateBlock (objActions);
 				Vector3 newPos = new Vector3 (Mathf.Round (objActions.transform.position.x), Mathf.Round (objActions.transform.position.y), objActions.transform.position.z);
 				// When the rotated footprint does not fit, a second rotation turns the building

@@ -67,7 +67,7 @@ public class FireballController : WeaponController
             
 
             // Where am i
-            Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)gameObject.transform.position, radius);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(gameObject.transform.position, radius);
             Dictionary<EntityController, float> targets = new Dictionary<EntityController, float>();
             foreach (Collider2D collider in colliders) {
                 EntityController entity = collider.gameObject.GetComponent<EntityController>();
@@ -136,7 +136,7 @@ public class FireballController : WeaponController
     private void InstantiateExplosion(Vector3 position) {
         // Guards against a second explosion when the timer and an impact both call DestroyItself.
         if (!isExplosion) {
-            GameObject explosion = (GameObject)Instantiate(this.explosion);
+            GameObject explosion = Instantiate(this.explosion);
             // The explosion prefab is spawned offset by -10,+10 from the impact point.
             explosion.transform.position = new Vector3(position.x - 10, position.y + 10, -8);
             isExplosion = true;

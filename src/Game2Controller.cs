@@ -299,7 +299,7 @@ public class Game2Controller : MonoBehaviour {
 			fireball.GetComponent<FireballController> ().isEnemy = isEnemy;
 			break;
 		case Spell.TypeSpell.SHIELD:
-			GameObject shield = (GameObject)Instantiate (Spells.shield);
+			GameObject shield = Instantiate (Spells.shield);
 			shield.GetComponent<ShieldKingController> ().time = ((Shield)Game.game.player.GetSpell (spell)).duration;
 			shield.GetComponent<ShieldKingController> ().isEnemyShield = false;
 			shield.GetComponent<ShieldKingController> ().target = target [0];

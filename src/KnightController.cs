@@ -18,7 +18,7 @@ public class KnightController : MeleeController
     public override void Idle()
     {
         // Speed drives the animator's walk blend; zero selects the idle pose.
-        GetComponent<Animator>().SetFloat("Speed", Mathf.Abs(0));
+        GetComponent<Animator>().SetFloat("Speed", 0);
     }
 
     public override IEnumerator Skill()

@@ -42,9 +42,7 @@ public class LanguageUtils {
 	public static string UTF8ByteArrayToString(byte[] characters) {
 		
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters, 0, characters.Length);
-		
-		return (constructedString);
+		return encoding.GetString(characters, 0, characters.Length);
 	}
 
 	public static LanguageUtils Load() {

@@ -23,7 +23,7 @@ public class PlayerKingdomController : MeleeController {
 
     public override void Idle() {
         // Speed 0 drives the animator to its idle state.
-        animator.SetFloat("Speed", Mathf.Abs(0));
+        animator.SetFloat("Speed", 0);
     }
 
     public override IEnumerator Skill() {
@@ -36,14 +36,12 @@ public class PlayerKingdomController : MeleeController {
     /// jumps still apply.
     /// </summary>
     public override Vector2 Move() {
-        float velocity_ = speed;
+        float velocityX = speed;
         if (isAttacking) {
-            velocity_ = 0;
+            velocityX = 0;
         }
-        animator.SetFloat("Speed", Mathf.Abs(velocity_));
-        float velocityY_ = gameObject.GetComponent<Rigidbody2D>().velocity.y;
-        Vector2 velocity = new Vector2(velocity_, velocityY_);
-        return velocity;
+        animator.SetFloat("Speed", Mathf.Abs(velocityX));
+        return new Vector2(velocityX, gameObject.GetComponent<Rigidbody2D>().velocity.y);
     }
     
     override protected IEnumerator Die(Entity byEntity) {

@@ -69,7 +69,7 @@ public class ProjectileCannon : WeaponController
     }
 
     public void DestroyItself() {
-        GameObject explosion = (GameObject)Instantiate(this.explosion);
+        GameObject explosion = Instantiate(this.explosion);
         // The explosion is spawned at double scale and offset by -5.14,+5.30 from the ball.
         explosion.transform.localScale = new Vector3(2, 2, 2);
         explosion.transform.position = new Vector3(gameObject.transform.position.x - 5.14f, gameObject.transform.position.y + 5.30f, -5);
@@ -87,7 +87,7 @@ public class ProjectileCannon : WeaponController
 
 
             // Where am i
-            Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)gameObject.transform.position, radius);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(gameObject.transform.position, radius);
             Dictionary<EntityController, float> targets = new Dictionary<EntityController, float>();
             foreach (Collider2D collider in colliders)
             {

@@ -12,7 +12,7 @@ public class SpellCastingController : MonoBehaviour {
 	/// </summary>
 	public bool InstantiateSpell( Spell.TypeSpell type){
 		if(statusController.mana >= 15){
-			GameObject gesture2 = Instantiate( gesture2Controller) as GameObject;
+			GameObject gesture2 = Instantiate( gesture2Controller);
 			gesture2.GetComponent<Gesture2Controller>().controller = this;
 			gesture2.GetComponent<Gesture2Controller>().spell = type;
 			if(Spell.TypeSpell.SHIELD.Equals(type)){
