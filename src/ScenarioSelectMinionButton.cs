@@ -37,7 +37,7 @@ public class ScenarioSelectMinionButton : MonoBehaviour
     public void OnClick()
     {
         // A deselect always goes through; a new selection only while fewer than three are active.
-        if (3 > count || active)
+        if (MAX_COUNT > count || active)
         {
             this.active = !this.active;
             if (this.active)

@@ -33,7 +33,7 @@ public class ScenarioSelectSpellButton : MonoBehaviour
     public void OnClick()
     {
         // Deselect always allowed; a fourth selection is undone by resetting the toggle.
-        if (3 > count || active)
+        if (MAX_COUNT > count || active)
         {
             this.active = !this.active;
             if (this.active)

@@ -25,8 +25,8 @@ public class SelectMinionController : MonoBehaviour {
         LockButton(priest, Entity.Type.PRIEST);
         LockButton(knight, Entity.Type.KNIGHT);
         LockButton(rogue, Entity.Type.ROGUE);
-        // Runs after the buttons are locked, so the soldier (2) starts selected and highlighted.
-        OnClick(2);
+        // Runs after the buttons are locked, so the soldier starts selected and highlighted.
+        OnClick((int)Entity.Type.SOLDIER);
     }
 
     /// <summary>
@@ -53,26 +53,26 @@ public class SelectMinionController : MonoBehaviour {
         minionController.GetComponent<MinionUpdateController>().type = (Entity.Type)type;
 
         // The selected button turns red and all others turn yellow.
-        archer.GetComponent<Image>().sprite = type == 1 ? button_red : button_yellow;
-        soldier.GetComponent<Image>().sprite = type == 2 ? button_red : button_yellow;
-        rogue.GetComponent<Image>().sprite = type == 6 ? button_red : button_yellow;
-        priest.GetComponent<Image>().sprite = type == 4 ? button_red : button_yellow;
-        knight.GetComponent<Image>().sprite = type == 5 ? button_red : button_yellow;
+        archer.GetComponent<Image>().sprite = type == (int)Entity.Type.ARCHER ? button_red : button_yellow;
+        soldier.GetComponent<Image>().sprite = type == (int)Entity.Type.SOLDIER ? button_red : button_yellow;
+        rogue.GetComponent<Image>().sprite = type == (int)Entity.Type.ROGUE ? button_red : button_yellow;
+        priest.GetComponent<Image>().sprite = type == (int)Entity.Type.PRIEST ? button_red : button_yellow;
+        knight.GetComponent<Image>().sprite = type == (int)Entity.Type.KNIGHT ? button_red : button_yellow;
 
         switch (type) {
-            case 1:
+            case (int)Entity.Type.ARCHER:
                 minionController.GetComponent<MinionUpdateController>().name_minion = Game.Language.GetText("idArcher");
                 break;
-            case 2:
+            case (int)Entity.Type.SOLDIER:
                 minionController.GetComponent<MinionUpdateController>().name_minion = Game.Language.GetText("idSoldier");
                 break;
-            case 4:
+            case (int)Entity.Type.PRIEST:
                 minionController.GetComponent<MinionUpdateController>().name_minion = Game.Language.GetText("idPriest");
                 break;
-            case 5:
+            case (int)Entity.Type.KNIGHT:
                 minionController.GetComponent<MinionUpdateController>().name_minion = Game.Language.GetText("idKnight");
                 break;
-            case 6:
+            case (int)Entity.Type.ROGUE:
                 minionController.GetComponent<MinionUpdateController>().name_minion = Game.Language.GetText("idRogue");
                 break;
         }
