@@ -1,6 +1,3 @@
-using System.Collections;
-using UnityEngine;
-
 public class KnightController : MeleeController
 {
     protected override void Init()
@@ -9,20 +6,5 @@ public class KnightController : MeleeController
         if (entity == null)
             entity = new Knight();
 
-    }
-
-    protected override bool IsAttackAnimation()
-    {
-        return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
-    }
-    public override void Idle()
-    {
-        // Speed drives the animator's walk blend; zero selects the idle pose.
-        GetComponent<Animator>().SetFloat("Speed", 0);
-    }
-
-    public override IEnumerator Skill()
-    {
-        yield return null;
     }
 }

@@ -60,6 +60,7 @@ public abstract class MeleeController : EntityController
 
     public override void Idle()
     {
+        // Speed drives the animator's walk blend; zero selects the idle pose.
         GetComponent<Animator>().SetFloat("Speed", 0);
     }
 

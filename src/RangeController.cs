@@ -53,6 +53,9 @@ public abstract class RangeController : EntityController
         return IncreaseArmor(2);
     }
 
+    /// <summary>
+    /// Checks only animator layer 0 for a state named "attack".
+    /// </summary>
     protected override bool IsAttackAnimation()
     {
         return gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("attack");
